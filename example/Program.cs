@@ -1,0 +1,90 @@
+// The example host: plays the engine's part. It registers the scenes, starts at scene 0, runs the
+// frame loop and reads the player's actions from standard input, one a line; it prints what a
+// player would notice.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using TouchControlsKit;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+	public const float Frame = 1f / 30f;
+
+	public static void Main(string[] args)
+	{
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		PlayerPrefs.File = Environment.GetEnvironmentVariable("PETS_PREFS") ?? "pets.prefs";
+		Scenes.RegisterAll();
+		Engine.Notice += line => Console.WriteLine("  " + line);
+		Engine.LoadNow(IntroScene.Name);
+		Engine.Run(3f, Frame);
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#")) continue;
+			Console.WriteLine("> " + line);
+			try { Act(line); }
+			catch (Exception e) { Console.WriteLine("! " + (e.InnerException ?? e).Message); }
+		}
+	}
+
+	/// <summary>Carries out one action of the player, then lets a frame pass.</summary>
+	public static void Act(string line)
+	{
+		string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		switch (w[0])
+		{
+			case "wait": Engine.Run(float.Parse(w[1], CultureInfo.InvariantCulture), Frame); return;
+			case "enter": case "exit": Engine.Trigger(Pet(), Target(w[1]).gameObject, w[0] == "enter"); break;
+			case "move": TCKInput.SetAxis("Joystick0", F(w[1]), F(w[2])); break;
+			case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
+			case "tap": Engine.Tap(w.Length > 2 ? new Vector2(F(w[1]), F(w[2])) : new Vector2(Screen.width / 2, Screen.height / 2)); break;
+			case "hold": Engine.Hold(new Vector2(F(w[1]), F(w[2]))); break;
+			case "release": Engine.Hold(null); break;
+			case "answer": AndroidDialog.Answer(w[1].ToLower() == "yes" ? AndroidDialogResult.YES : AndroidDialogResult.NO); break;
+			case "type": Type(w[1], string.Join(" ", w.Skip(2))); break;
+			default: Press(w[0], w.Length > 1 ? string.Join(" ", w.Skip(1)) : null); break;
+		}
+		Engine.Step(Frame);
+	}
+
+	static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+	/// <summary>The player's pet: the scene's object tagged "Player" that is not a bot or a shop dummy.</summary>
+	public static GameObject Pet() =>
+		(GameObject.FindGameObjectsWithTag("Player").FirstOrDefault(p => p.GetComponent<PhotonView>() is PhotonView v ? v.isMine : p.GetComponent<PetInit>() != null)
+		?? GameObject.FindGameObjectWithTag("Player")) ?? throw new InvalidOperationException("no pet in the scene");
+
+	static Component Target(string className)
+	{
+		System.Type t = Builder.ScriptType(className) ?? throw new ArgumentException("no script " + className);
+		return Builder.Find(t) ?? throw new InvalidOperationException(className + " is not in the scene");
+	}
+
+	/// <summary>A button press: Class.Method with an optional int or text argument.</summary>
+	public static void Press(string target, string arg)
+	{
+		int dot = target.LastIndexOf('.');
+		if (dot < 0) throw new ArgumentException("unknown action " + target);
+		Component c = Target(target.Substring(0, dot));
+		string name = target.Substring(dot + 1);
+		MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+			.FirstOrDefault(x => x.Name == name && x.GetParameters().Length == (arg == null ? 0 : 1))
+			?? throw new ArgumentException("no button " + target);
+		object[] args = arg == null ? new object[0] : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+		m.Invoke(m.IsStatic ? null : c, args);
+	}
+
+	/// <summary>Types text into an input field held by a script: Class.field text.</summary>
+	static void Type(string target, string text)
+	{
+		int dot = target.LastIndexOf('.');
+		Component c = Target(target.Substring(0, dot));
+		var field = (InputField)c.GetType().GetField(target.Substring(dot + 1)).GetValue(c);
+		field.text = text;
+	}
+}
