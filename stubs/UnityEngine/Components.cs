@@ -104,7 +104,8 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+		Dictionary<string, object> parameters = new Dictionary<string, object>();
+		internal override void ResetForClone(GameObject go) { base.ResetForClone(go); parameters = new Dictionary<string, object>(parameters); }
 		public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
 		public void SetBool(string name, bool value) => parameters[name] = value;
 		public void SetFloat(string name, float value) => parameters[name] = value;

@@ -118,6 +118,8 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
+			// Unity sends no messages to inactive objects.
+			if (!activeInHierarchy) return;
 			bool received = false;
 			foreach (MonoBehaviour b in GetComponents<MonoBehaviour>())
 				received |= Engine.Invoke(b, methodName, value, true);

@@ -108,6 +108,12 @@ namespace UnityEngine
 							if (copy.GetValue(i) is Object e && map.TryGetValue(e, out Object me)) copy.SetValue(me, i);
 						f.SetValue(c, copy);
 					}
+					else if (v is IList list && v.GetType().IsGenericType)
+					{
+						var copy = (IList)Activator.CreateInstance(v.GetType());
+						foreach (object e in list) copy.Add(e is Object o2 && map.TryGetValue(o2, out Object m2) ? m2 : e);
+						f.SetValue(c, copy);
+					}
 				}
 			}
 		}
