@@ -107,7 +107,7 @@ public class LanguageManager : MonoBehaviour {
 			menuText [37] = "Назад"; // Back
 			menuText [38] = "Вы уверены, что хотите купить новый слот?"; // Are you sure you want to buy a new slot?
 			menuText [39] = "Имя питомца не может быть пустым"; // Pet's name can't be empty
-			menuText [40] = "Имя не может содержать нецензурые слова";// Pet's name can contain offensive words
+			menuText [40] = "Имя не может содержать нецензурые слова";// Pet's name can't contain offensive words
 			menuText [41] = "Любая покупка так же отключает рекламу (кроме награждаемой)"; // Any purchase disables ads (except of rewarded ads)
 			menuText [42] = "VIP: "; // VIP:
 			menuText [43] = "Краткое руководство!\n\n1. Завести нового питомца\n2. Выбрать питомца\n3. Играть в одиночную или ОнЛайн игру"; // Short manual!\n\n1. Acquire new pet\n2. Select pet\n3. Play singleplayer or OnLine
@@ -328,7 +328,7 @@ public class LanguageManager : MonoBehaviour {
 			menuText [37] = "Back"; // Back
 			menuText [38] = "Are you sure you want to buy a new slot?"; // Are you sure you want to buy a new slot?
 			menuText [39] = "Pet's name can't be empty"; // Pet's name can't be empty
-			menuText [40] = "Pet's name can contain offensive words"; // Pet's name can contain offensive words
+			menuText [40] = "Pet's name can't contain offensive words"; // Pet's name can't contain offensive words
 			menuText [41] = "Any purchase disables ads (except of rewarded ads)"; // Any purchase disables ads (except of rewarded ads)
 			menuText [42] = "VIP: "; // VIP:
 			menuText [43] = "Short manual!\n\n1. Acquire new pet\n2. Select pet\n3. Play singleplayer or OnLine"; // Short manual!\n\n1. Acquire new pet\n2. Select pet\n3. Play singleplayer or OnLine
