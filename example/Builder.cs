@@ -74,7 +74,7 @@ public static class Builder
 					{
 						var go = new GameObject(f.Name + "_" + i);
 						go.transform.SetParent(root.transform);
-						if (windows && i > 0) go.SetActive(false);
+						if (windows && i > 0) go.activeSelf = false;
 						item = e == typeof(GameObject) ? go : e == typeof(Transform) ? go.transform : (object)go.AddComponent(e);
 					}
 					a.SetValue(item, i);

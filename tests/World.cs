@@ -19,6 +19,7 @@ public static class World
 		PhotonNetwork.Reset();
 		AndroidInAppPurchaseManager.Reset();
 		AndroidDialog.open = null;
+		InAppBillingManager.isStarterPackWasShown = false;
 		UnityEngine.Advertisements.Advertisement.result = UnityEngine.Advertisements.ShowResult.Finished;
 		UnityEngine.Random.InitState(1);
 	}
