@@ -88,6 +88,9 @@ public class PetData : MonoBehaviour {
 		ObscuredPrefs.SetInt ("GlassesToUse_PetSlot_" + slotNum, 0);
 		ObscuredPrefs.SetInt ("WingsToUse_PetSlot_" + slotNum, 0);
 		ObscuredPrefs.SetInt ("TrailToUse_PetSlot_" + slotNum, 0);
+		ObscuredPrefs.SetInt ("ClothToUse_PetSlot_" + slotNum, 0);
+		ObscuredPrefs.SetInt ("CollarToUse_PetSlot_" + slotNum, 0);
+		ObscuredPrefs.SetInt ("SocksToUse_PetSlot_" + slotNum, 0);
         Debug.Log("Slot: "  + slotNum + " Erased");
     }
 
