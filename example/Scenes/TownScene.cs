@@ -17,5 +17,6 @@ public static class TownScene
 		Builder.Obj("VIPStore", typeof(MiniTownVIPStoreManager));
 		Builder.Obj("BarberShop", typeof(MiniTownBarberShopManager));
 		Builder.FillAll();
+		TownShops.Setup();
 	}
 }
