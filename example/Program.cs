@@ -41,6 +41,7 @@ public static class Program
 			case "wait": Engine.Run(float.Parse(w[1], CultureInfo.InvariantCulture), Frame); return;
 			case "enter": case "exit": Engine.Trigger(Pet(), Target(w[1]).gameObject, w[0] == "enter"); break;
 			case "move": TCKInput.SetAxis("Joystick0", F(w[1]), F(w[2])); break;
+			case "where": Console.WriteLine("  pet " + Pet().name + " at " + Pet().transform.position); return;
 			case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
 			case "tap": Engine.Tap(w.Length > 2 ? new Vector2(F(w[1]), F(w[2])) : new Vector2(Screen.width / 2, Screen.height / 2)); break;
 			case "hold": Engine.Hold(new Vector2(F(w[1]), F(w[2]))); break;

@@ -136,6 +136,8 @@ namespace UnityEngine
 		/// <summary>Delivers OnTriggerEnter (enter) or OnTriggerExit to both objects, as the physics engine would.</summary>
 		public static void Trigger(GameObject mover, GameObject trigger, bool enter)
 		{
+			// Inactive objects have no colliders in play.
+			if (!mover.activeInHierarchy || !trigger.activeInHierarchy) return;
 			string message = enter ? "OnTriggerEnter" : "OnTriggerExit";
 			Collider moverCollider = mover.GetComponent<Collider>() ?? mover.AddComponent<Collider>();
 			Collider triggerCollider = trigger.GetComponent<Collider>() ?? trigger.AddComponent<Collider>();
