@@ -55,11 +55,13 @@ public static class Prefabs
 	static GameObject OnlinePet(string race)
 	{
 		GameObject pet = Pet(race, race + "_Prefab_OnLine", typeof(PhotonView), typeof(MultiplayerPet_Init));
-		Builder.Obj("Name", typeof(TextMesh)).transform.SetParent(pet.transform, false);
+		GameObject label = Builder.Obj("Name", typeof(TextMesh));
+		label.transform.SetParent(pet.transform, false);
 		GameObject emotion = Builder.Obj("Emotion", typeof(MeshRenderer));
 		emotion.transform.SetParent(pet.transform, false);
 		var init = pet.GetComponent<MultiplayerPet_Init>();
 		init.emotion = emotion;
+		init.nameTextMesh = label.GetComponent<TextMesh>();
 		init.petSound = new[] { new AudioClip { name = "Meow" }, new AudioClip { name = "Bark" }, new AudioClip { name = "Attack" }, new AudioClip { name = "Attack" } };
 		return pet;
 	}
