@@ -310,7 +310,7 @@ public class OnlineTests
 		Assert.True(ui.window[2].activeSelf);
 		Assert.False(PhotonNetwork.connected);
 		// The offline town's own scripts start in the frame it loads; its scene is another job.
-		try { World.Run(0.5f); } catch (System.NullReferenceException) when (World.Scene == TownScene.Name) { }
+		World.Run(0.5f);
 		Assert.Equal(TownScene.Name, World.Scene);
 	}
 

@@ -175,9 +175,11 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
+		float playingUntil = -1f;
 		public AudioClip clip { get; set; }
-		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		/// <summary>Nothing is heard: a clip counts as one second long.</summary>
+		public bool isPlaying => Time.time < playingUntil;
+		public void Play() => playingUntil = Time.time + 1f;
+		public void Stop() => playingUntil = -1f;
 	}
 }
