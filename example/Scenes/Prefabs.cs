@@ -1,5 +1,5 @@
 // The pet prefabs the scripts load from Prefabs/: the pet with its bones, renderer, controller
-// and sound, tagged "Player", in its offline, online (PhotonView) and bot forms.
+// and sound, tagged "Player", in its offline and online (PhotonView) forms, and the bot.
 using System;
 using UnityEngine;
 using UnityEngine.AI;
@@ -13,7 +13,7 @@ public static class Prefabs
 			string r = race;
 			Engine.RegisterPrefab("Prefabs/" + r + "_Prefab", () => Pet(r, r + "_Prefab", typeof(PetInit)));
 			Engine.RegisterPrefab("Prefabs/" + r + "_Prefab_OnLine", () => OnlinePet(r));
-			Engine.RegisterPrefab("Prefabs/" + r + "_Prefab_Bot", () => Pet(r, r + "_Prefab_Bot", typeof(PetInitBot)));
+			Engine.RegisterPrefab("Prefabs/" + r + "_Prefab_Bot", () => Bot(r));
 		}
 		// Trails carry particles, which the pets switch on and off.
 		for (int i = 0; i < 10; i++)
@@ -50,6 +50,16 @@ public static class Prefabs
 		Transform t = new GameObject(name).transform;
 		t.SetParent(parent, false);
 		return t;
+	}
+
+	/// <summary>Minigame 3's racer: its race set in the inspector, untagged (the finish line takes
+	/// any "Player" for the player's pet).</summary>
+	static GameObject Bot(string race)
+	{
+		GameObject bot = Pet(race, race + "_Prefab_Bot", typeof(PetInitBot));
+		bot.tag = "Untagged";
+		bot.GetComponent<PetInitBot>().petRace = race;
+		return bot;
 	}
 
 	static GameObject OnlinePet(string race)
