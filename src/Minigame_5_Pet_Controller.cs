@@ -159,6 +159,17 @@ public class Minigame_5_Pet_Controller : MonoBehaviour
 	}
 
     /// <summary>
+    /// Sent by the manager at game over: the pet stands still and the joystick no longer steers it.
+    /// </summary>
+    void StopWalking() {
+
+        m_Animator.SetBool("Moving", false);
+        m_Pet.SetTrailOff();
+        enabled = false;
+
+    }
+
+    /// <summary>
     /// Pushes loose non-kinematic rigidbodies sideways, but not ones the pet lands on from above.
     /// </summary>
     void OnControllerColliderHit(ControllerColliderHit hit) {
