@@ -20,6 +20,7 @@ public static class World
 		AndroidInAppPurchaseManager.Reset();
 		AndroidDialog.open = null;
 		InAppBillingManager.isStarterPackWasShown = false;
+		TouchControlsKit.TCKInput.SetAxis("Joystick0", 0f, 0f);
 		UnityEngine.Advertisements.Advertisement.result = UnityEngine.Advertisements.ShowResult.Finished;
 		UnityEngine.Random.InitState(1);
 	}
