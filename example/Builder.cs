@@ -47,8 +47,8 @@ public static class Builder
 
 	/// <summary>Fields typed as a game script get that script's object in the scene; arrays of UI
 	/// objects get blank UI objects (the "window" arrays: the first open, the others closed);
-	/// single UI widgets, sounds and particles get a blank object. Other fields are left to the
-	/// scene's builder.</summary>
+	/// single UI widgets, sounds and particles get a blank object; other arrays and lists start
+	/// empty, as Unity serializes them. Other fields are left to the scene's builder.</summary>
 	public static void Fill(MonoBehaviour b)
 	{
 		foreach (FieldInfo f in b.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
@@ -57,12 +57,13 @@ public static class Builder
 			Type t = f.FieldType;
 			if (v != null && !(v is UnityEngine.Object o && !o)) continue;
 			if (IsGameScript(t)) { Component c = Find(t); if (c != null) f.SetValue(b, c); continue; }
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(b, Activator.CreateInstance(t)); continue; }
 			if (t.IsArray && v == null)
 			{
 				Type e = t.GetElementType();
 				int n = typeof(Component).IsAssignableFrom(e) || e == typeof(GameObject) ? 100 : 0;
 				if (e == typeof(AudioClip)) n = 8;
-				if (n == 0) continue;
+				if (n == 0) { f.SetValue(b, Array.CreateInstance(e, 0)); continue; }
 				Array a = Array.CreateInstance(e, n);
 				var root = new GameObject(b.GetType().Name + "." + f.Name);
 				bool windows = f.Name.ToLower().Contains("window");

@@ -38,7 +38,7 @@ public static class Program
 		string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		switch (w[0])
 		{
-			case "wait": Engine.Run(float.Parse(w[1], CultureInfo.InvariantCulture), Frame); return;
+			case "wait": WWW.Settle(); Engine.Run(float.Parse(w[1], CultureInfo.InvariantCulture), Frame); return;
 			case "enter": case "exit": Engine.Trigger(Pet(), Target(w[1]).gameObject, w[0] == "enter"); break;
 			case "move": TCKInput.SetAxis("Joystick0", F(w[1]), F(w[2])); break;
 			case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;

@@ -30,18 +30,39 @@ public class MiniTownOnLine_Manager : Photon.MonoBehaviour {
 		
 		wf.setFinishedFunc(stringDone);
         StartCoroutine("WaitForWordsList", 1f);
+        StartCoroutine("WeatherToAll", "StartRainToAll");
 
     }
     
 	[PunRPC]
     public void StartRainToAll() {
-        
+        GameObject.Find("WeatherManager").SendMessage("StartRain");
+        StopCoroutine("WeatherToAll");
+        StartCoroutine("WeatherToAll", "StopRainToAll");
     }
 
     [PunRPC]
     public void StopRainToAll() {
-        
+        GameObject.Find("WeatherManager").SendMessage("StopRain");
+        StopCoroutine("WeatherToAll");
+        StartCoroutine("WeatherToAll", "StartRainToAll");
     }
+
+	/// <summary>
+	/// Sun lasts timeForSun and rain timeForRain. Every client keeps the clock, so a new master
+	/// client carries it on, but only the master client sends the change to everyone.
+	/// </summary>
+	private IEnumerator WeatherToAll (string rpcName) {
+
+		yield return new WaitForSeconds(rpcName == "StartRainToAll" ? timeForSun : timeForRain);
+
+		if (photonView.isMine) {
+
+			photonView.RPC(rpcName, PhotonTargets.All);
+
+		}
+
+	}
 
     public void PostChatMessage(String petName, string chatMessage) {
 

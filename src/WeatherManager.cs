@@ -22,14 +22,21 @@ public class WeatherManager : MonoBehaviour
     {
         if (level.name == "02_MiniTown")
         {
+            // The follow of the pet left behind would cancel the new cycle; SP_Random_Stop ends
+            // any rain brought along, then starts the cycle.
+            StopCoroutine("ChangePosition");
+            StartCoroutine("LookingForPlayer", 2.0f);
+            StartCoroutine("SP_Random_Stop", 0.0f);
         }
         else
         if (level.name == "03_MiniTown_OnLine")
         {
+            StartCoroutine("MP_LookingForPlayer", 2.0f);
         }
         else
         if (level.name == "03_MiniTown_OnLine_No_PVP")
         {
+            StartCoroutine("MP_LookingForPlayer", 2.0f);
         }
     }
 
@@ -79,7 +86,7 @@ public class WeatherManager : MonoBehaviour
         yield return new WaitForSeconds(waitTime);
         if (playerTransform == null)
         {
-            playerTransform = GameObject.Find("Player_" + ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Name")).transform;
+            playerTransform = GameObject.Find("Player_" + ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Name"))?.transform;
             // Once the player is found, position updates repeat every 0.1 seconds.
             if (playerTransform)
             {
@@ -97,7 +104,7 @@ public class WeatherManager : MonoBehaviour
         yield return new WaitForSeconds(waitTime);
         if (playerTransform == null)
         {
-            playerTransform = GameObject.Find("Player_" + ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Name")).transform;
+            playerTransform = GameObject.Find("Player_" + ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Name"))?.transform;
             if (playerTransform)
             {
                 StartCoroutine("ChangePosition", 0.1f);

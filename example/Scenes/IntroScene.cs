@@ -20,7 +20,9 @@ public static class IntroScene
 		Builder.Obj("AdMob_Ads_Manager", typeof(AdMob_Ads_Manager));
 		Builder.Obj("MusicManager", typeof(MusicManager), typeof(AudioSource));
 		Builder.Obj("VersionManager", typeof(VersionManager));
-		Builder.Obj("WeatherManager", typeof(WeatherManager), typeof(AudioSource));
+		var weather = Builder.Obj("WeatherManager", typeof(WeatherManager), typeof(AudioSource)).GetComponent<WeatherManager>();
+		weather.rain = Builder.Add<ParticleSystem>("Rain");
+		weather.rain.transform.SetParent(weather.transform, false);
 		Builder.FillAll();
 	}
 }

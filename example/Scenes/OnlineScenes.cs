@@ -17,5 +17,7 @@ public static class OnlineScenes
 		GameObject ui = Builder.Obj("OnLine", pvp ? typeof(MiniTownOnLine_Connect) : typeof(MiniTownOnLine_Connect_No_PVP),
 			typeof(MiniTownOnLine_UI), typeof(PhotonView), typeof(MiniTownOnLine_Manager), typeof(MiniTownOnLine_Spawner));
 		Builder.FillAll();
+		var manager = ui.GetComponent<MiniTownOnLine_Manager>();
+		manager.timeForSun = 480f; manager.timeForRain = 120f;
 	}
 }

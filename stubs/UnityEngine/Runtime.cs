@@ -181,8 +181,17 @@ namespace UnityEngine
 	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+		static readonly List<Task> onTheWay = new List<Task>();
 		readonly Task<HttpResponseMessage> request;
 		string body, failure;
+
+		/// <summary>Not Unity's: lets the requests on their way arrive (10 s at most), as real time
+		/// passes while the host waits.</summary>
+		public static void Settle()
+		{
+			foreach (Task t in onTheWay.ToArray()) ((IAsyncResult)t).AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(10));
+			onTheWay.Clear();
+		}
 
 		public WWW(string url)
 		{
@@ -195,6 +204,7 @@ namespace UnityEngine
 				if (hp.Length > 1) uri.Port = int.Parse(hp[1]);
 			}
 			request = client.GetAsync(uri.Uri);
+			onTheWay.Add(request);
 		}
 
 		public bool isDone
