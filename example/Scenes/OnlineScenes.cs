@@ -58,6 +58,8 @@ public static class OnlineScenes
 			Trigger<Safe_Area_Trigger>("Safe_Area", 20f, 0.5f, 150f).GetComponent<Collider>().size = new Vector3(20f, 4f, 20f);
 		}
 		Builder.FillAll();
+		var manager = ui.GetComponent<MiniTownOnLine_Manager>();
+		manager.timeForSun = 480f; manager.timeForRain = 120f;
 	}
 
 	static TextMesh Sign(string name, float x, float z)
