@@ -18,11 +18,12 @@ public static class IntroScene
 		Builder.Obj("BadWordsManager", typeof(BadWordsManager));
 		Builder.Obj("InAppBillingManager", typeof(InAppBillingManager));
 		Builder.Obj("AdMob_Ads_Manager", typeof(AdMob_Ads_Manager));
-		Builder.Obj("MusicManager", typeof(MusicManager), typeof(AudioSource));
+		Builder.Obj("MusicManager", typeof(MusicManager), typeof(AudioSource)).GetComponent<AudioSource>().loop = true;
 		Builder.Obj("VersionManager", typeof(VersionManager));
 		var weather = Builder.Obj("WeatherManager", typeof(WeatherManager), typeof(AudioSource)).GetComponent<WeatherManager>();
 		weather.rain = Builder.Add<ParticleSystem>("Rain");
 		weather.rain.transform.SetParent(weather.transform, false);
+		weather.GetComponent<AudioSource>().loop = true;
 		Builder.FillAll();
 	}
 }

@@ -177,9 +177,11 @@ namespace UnityEngine
 	{
 		float playingUntil = -1f;
 		public AudioClip clip { get; set; }
-		/// <summary>Nothing is heard: a clip counts as one second long.</summary>
+		/// <summary>Set by the scene, as in the inspector.</summary>
+		public bool loop { get; set; }
+		/// <summary>Nothing is heard: a clip counts as one second long, a looping one plays until stopped.</summary>
 		public bool isPlaying => Time.time < playingUntil;
-		public void Play() => playingUntil = Time.time + 1f;
+		public void Play() => playingUntil = loop ? float.MaxValue : Time.time + 1f;
 		public void Stop() => playingUntil = -1f;
 	}
 }
