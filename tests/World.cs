@@ -24,7 +24,7 @@ public static class World
 		UnityEngine.Advertisements.Advertisement.result = UnityEngine.Advertisements.ShowResult.Finished;
 		UnityEngine.Random.InitState(1);
 		// The version check asks this machine only: a closed port unless a test serves the number.
-		System.Environment.SetEnvironmentVariable("WWW_HOST", "127.0.0.1:1");
+		if (System.Environment.GetEnvironmentVariable("WWW_HOST") == null) System.Environment.SetEnvironmentVariable("WWW_HOST", "127.0.0.1:1");
 	}
 
 	/// <summary>Starts the game at scene 0 and runs until the main menu is up.</summary>
