@@ -31,8 +31,6 @@ namespace UnityEngine
 
 	public class CharacterController : Collider
 	{
-		public bool isGrounded { get; internal set; } = true;
-
 		public CollisionFlags Move(Vector3 motion)
 		{
 			transform.position += motion;
@@ -126,9 +124,8 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Vector2 mainTextureOffset { get; set; }
-		public Texture mainTexture { get; set; }
 		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-		public void SetTexture(string name, Texture value) { textures[name] = value; if (name == "_MainTex") mainTexture = value; }
+		public void SetTexture(string name, Texture value) => textures[name] = value;
 		public Texture GetTexture(string name) => textures.TryGetValue(name, out Texture t) ? t : null;
 	}
 

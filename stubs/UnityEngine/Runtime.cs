@@ -162,7 +162,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { values[key] = value ?? ""; Save(); }
 		public static void SetInt(string key, int value) => SetString(key, value.ToString(CultureInfo.InvariantCulture));
 		public static void SetFloat(string key, float value) => SetString(key, value.ToString("R", CultureInfo.InvariantCulture));
-		public static void DeleteKey(string key) { values.Remove(key); Save(); }
 
 		public static void Save()
 		{

@@ -17,7 +17,6 @@ namespace UnityEngine
 
 		public Transform parent { get => parentTransform; set => SetParent(value); }
 		public Transform root => parentTransform == null ? this : parentTransform.root;
-		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
