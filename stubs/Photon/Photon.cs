@@ -124,7 +124,6 @@ public static class PhotonNetwork
 	public static NetworkingPeer networkingPeer { get; } = new NetworkingPeer();
 	public static string playerName { get => player.NickName; set => player.NickName = value; }
 	public static PhotonPlayer[] playerList => room == null ? new PhotonPlayer[0] : new[] { player }.Concat(others).ToArray();
-	public static bool inRoom => state == ClientState.Joined;
 
 	/// <summary>Not PUN's: the next connection fails (no internet) or finds the server full.</summary>
 	public static bool unreachable, serverFull;

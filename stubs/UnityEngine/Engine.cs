@@ -36,8 +36,6 @@ namespace UnityEngine
 		internal static void Shown(UI.Text t) => Notice?.Invoke("text " + Path(t.transform) + ": " + t.text.Replace("\n", "\\n"));
 		internal static void Switched(GameObject go) => Notice?.Invoke((go.activeSelf ? "open " : "close ") + Path(go.transform));
 		static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
-		/// <summary>Called for every scene that finishes loading.</summary>
-		public static event Action<string> SceneBuilt;
 
 		public static void RegisterScene(string name, int buildIndex, Action build) => scenes[name] = (buildIndex, build);
 		public static void RegisterPrefab(string path, Func<GameObject> build) { prefabBuilders[path] = build; prefabs.Remove(path); }
@@ -75,11 +73,11 @@ namespace UnityEngine
 			for (int n = later.Count; n > 0; n--) later.Dequeue()();
 			MonoBehaviour[] all = Behaviours();
 			foreach (MonoBehaviour b in all)
-				if (!b.started && Live(b)) { b.started = true; Invoke(b, "Start", null, false); }
-			foreach (MonoBehaviour b in all) if (b.started && Live(b)) Call(b, "FixedUpdate", null, false);
-			foreach (MonoBehaviour b in all) if (b.started && Live(b)) Call(b, "Update", null, false);
+				if (!b.started && Live(b)) { b.started = true; Invoke(b, "Start", null); }
+			foreach (MonoBehaviour b in all) if (b.started && Live(b)) Call(b, "FixedUpdate", null);
+			foreach (MonoBehaviour b in all) if (b.started && Live(b)) Call(b, "Update", null);
 			foreach (MonoBehaviour b in Behaviours(true)) if (!b.destroyed) b.StepCoroutines(false);
-			foreach (MonoBehaviour b in all) if (b.started && Live(b)) Call(b, "LateUpdate", null, false);
+			foreach (MonoBehaviour b in all) if (b.started && Live(b)) Call(b, "LateUpdate", null);
 			foreach (MonoBehaviour b in Behaviours(true)) if (!b.destroyed) b.StepCoroutines(true);
 			foreach (var d in destroyQueue.ToArray())
 				if (d.time <= Time.time) { destroyQueue.Remove(d); d.obj.DestroyNow(); }
@@ -120,14 +118,12 @@ namespace UnityEngine
 			levelLoadTime = Time.time;
 			SceneManager.SetActive(new Scene(sceneName, index));
 			if (op != null) { op.progress = 1f; op.isDone = true; }
-			SceneBuilt?.Invoke(sceneName);
 		}
 
 		internal static GameObject Prefab(string path)
 		{
 			if (prefabs.TryGetValue(path, out GameObject p) && p) return p;
 			if (!prefabBuilders.TryGetValue(path, out Func<GameObject> build)) return null;
-			int before = objects.Count;
 			p = build();
 			foreach (GameObject go in p.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject)) { go.isAsset = true; objects.Remove(go); }
 			return prefabs[path] = p;
@@ -139,18 +135,20 @@ namespace UnityEngine
 			// Inactive objects have no colliders in play.
 			if (!mover.activeInHierarchy || !trigger.activeInHierarchy) return;
 			string message = enter ? "OnTriggerEnter" : "OnTriggerExit";
-			Collider moverCollider = mover.GetComponent<Collider>() ?? mover.AddComponent<Collider>();
-			Collider triggerCollider = trigger.GetComponent<Collider>() ?? trigger.AddComponent<Collider>();
-			foreach (MonoBehaviour b in trigger.GetComponents<MonoBehaviour>()) Call(b, message, moverCollider, true);
-			foreach (MonoBehaviour b in mover.GetComponents<MonoBehaviour>()) Call(b, message, triggerCollider, true);
+			Collider moverCollider = ColliderOf(mover), triggerCollider = ColliderOf(trigger);
+			foreach (MonoBehaviour b in trigger.GetComponents<MonoBehaviour>()) Call(b, message, moverCollider);
+			foreach (MonoBehaviour b in mover.GetComponents<MonoBehaviour>()) Call(b, message, triggerCollider);
 		}
 
 		/// <summary>Delivers OnControllerColliderHit to the object whose CharacterController ran into other.</summary>
 		public static void ControllerHit(GameObject controller, GameObject other, Vector3 moveDirection)
 		{
-			var hit = new ControllerColliderHit { collider = other.GetComponent<Collider>() ?? other.AddComponent<Collider>(), moveDirection = moveDirection };
-			foreach (MonoBehaviour b in controller.GetComponents<MonoBehaviour>()) Call(b, "OnControllerColliderHit", hit, true);
+			var hit = new ControllerColliderHit { collider = ColliderOf(other), moveDirection = moveDirection };
+			foreach (MonoBehaviour b in controller.GetComponents<MonoBehaviour>()) Call(b, "OnControllerColliderHit", hit);
 		}
+
+		// An object the host has not given a collider gets a default one, as its mesh would have.
+		static Collider ColliderOf(GameObject go) => go.GetComponent<Collider>() ?? go.AddComponent<Collider>();
 
 		/// <summary>The key reads as pressed down during the next frame.</summary>
 		public static void PressKey(KeyCode key) => keysDown.Add(key);
@@ -164,13 +162,13 @@ namespace UnityEngine
 		/// <summary>Calls a method by name on every behaviour of the scene, as a service's callbacks arrive.</summary>
 		public static void Broadcast(string methodName, object value = null)
 		{
-			foreach (MonoBehaviour b in Behaviours(true)) if (!b.destroyed) Invoke(b, methodName, value, true);
+			foreach (MonoBehaviour b in Behaviours(true)) if (!b.destroyed) Invoke(b, methodName, value);
 		}
 
 		/// <summary>Sends OnApplicationPause to every behaviour, as the device does.</summary>
 		public static void Pause(bool paused)
 		{
-			foreach (MonoBehaviour b in Behaviours(true)) Call(b, "OnApplicationPause", paused, true);
+			Broadcast("OnApplicationPause", paused);
 		}
 
 		static readonly BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -189,9 +187,9 @@ namespace UnityEngine
 			return null;
 		}
 
-		/// <summary>Calls a method by name with an optional argument; an IEnumerator result is
-		/// returned (startAsCoroutine false: started as a coroutine, as Unity does for messages).</summary>
-		internal static object Call(MonoBehaviour target, string name, object value, bool message)
+		/// <summary>Calls a method by name with an optional argument; returns what it returned
+		/// (an IEnumerator is not started), Done for a void method, null when there is none.</summary>
+		internal static object Call(MonoBehaviour target, string name, object value)
 		{
 			MethodInfo m = Find(target.GetType(), name, value);
 			if (m == null) return null;
@@ -208,9 +206,9 @@ namespace UnityEngine
 		internal static readonly object Done = new object();
 
 		/// <summary>Delivers a message by name; true when the target has such a method.</summary>
-		internal static bool Invoke(MonoBehaviour target, string name, object value, bool message)
+		internal static bool Invoke(MonoBehaviour target, string name, object value)
 		{
-			object r = Call(target, name, value, message);
+			object r = Call(target, name, value);
 			if (r is IEnumerator e) target.StartCoroutine(e);
 			return r != null;
 		}

@@ -59,13 +59,6 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in GetComponentsInChildren<MonoBehaviour>(false)) b.AwakeOnce();
 		}
 
-		internal void MoveToScene()
-		{
-			isAsset = false;
-			foreach (Transform t in transform.children) t.gameObject.MoveToScene();
-			if (!Engine.objects.Contains(this)) Engine.objects.Add(this);
-		}
-
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
 		public Component AddComponent(Type type)
@@ -122,7 +115,7 @@ namespace UnityEngine
 			if (!activeInHierarchy) return;
 			bool received = false;
 			foreach (MonoBehaviour b in GetComponents<MonoBehaviour>())
-				received |= Engine.Invoke(b, methodName, value, true);
+				received |= Engine.Invoke(b, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}

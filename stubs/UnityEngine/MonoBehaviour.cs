@@ -76,15 +76,15 @@ namespace UnityEngine
 		{
 			if (awoken) return;
 			awoken = true;
-			Engine.Invoke(this, "Awake", null, false);
-			Engine.Invoke(this, "OnEnable", null, false);
+			Engine.Invoke(this, "Awake", null);
+			Engine.Invoke(this, "OnEnable", null);
 		}
 
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
 
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
-			IEnumerator routine = Engine.Call(this, methodName, value, true) as IEnumerator;
+			IEnumerator routine = Engine.Call(this, methodName, value) as IEnumerator;
 			if (routine == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
 			return Run(routine, methodName);
 		}
@@ -125,7 +125,7 @@ namespace UnityEngine
 			yield return new WaitForSeconds(time);
 			while (true)
 			{
-				Engine.Call(this, methodName, null, false);
+				Engine.Call(this, methodName, null);
 				yield return new WaitForSeconds(repeatRate);
 			}
 		}
@@ -136,7 +136,5 @@ namespace UnityEngine
 				if (!c.done && c.Ready(endOfFrame)) c.Advance();
 			coroutines.RemoveAll(c => c.done);
 		}
-
-		public static void print(object message) => Debug.Log(message);
 	}
 }

@@ -15,22 +15,17 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 		public static float timeSinceLevelLoad => time - Engine.levelLoadTime;
-		public static int frameCount => Engine.frameCount;
 
 		internal static void Advance(float dt)
 		{
-			unscaledDeltaTime = dt;
 			deltaTime = dt * timeScale;
 			time += deltaTime;
-			realtimeSinceStartup += dt;
 		}
 
-		internal static void Reset() { deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0f; timeScale = 1f; Engine.levelLoadTime = 0f; }
+		internal static void Reset() { deltaTime = time = 0f; timeScale = 1f; Engine.levelLoadTime = 0f; }
 	}
 
 	public static class Debug

@@ -74,8 +74,6 @@ namespace UnityEngine
 			if (d != Vector3.zero) rotation = Quaternion.LookRotation(d);
 		}
 
-		public void LookAt(Transform target) => LookAt(target.position);
-
 		public Transform Find(string name)
 		{
 			Transform t = this;
