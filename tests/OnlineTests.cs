@@ -15,14 +15,9 @@ public class OnlineTests
 	/// would have set, and loads the online town until the pet is in.</summary>
 	static void Join(string scene, int wings = 0, int trail = 0, bool run = true)
 	{
-		World.Boot();
-		var pc = World.Find<PetCreation>();
-		pc.petGender = 0; pc.petRace = "Cat"; pc.petFurColour = 1; pc.petName = "Tom";
-		pc.CreateNewPet(0);
-		PetData.petToPlay = 0;
+		World.BootWithCat("Tom", 1);
 		ObscuredPrefs.SetInt("WingsToUse_PetSlot_0", wings);
 		ObscuredPrefs.SetInt("TrailToUse_PetSlot_0", trail);
-		TCKInput.SetAxis("Joystick0", 0f, 0f);
 		Engine.LoadNow(scene);
 		ui = World.Find<MiniTownOnLine_UI>();
 		if (run) { World.Run(1.5f); pet = ui.onlinePet; }

@@ -10,14 +10,7 @@ public class ShopTests
 	/// <summary>A level 1 cat made in slot 0 as the menu does, played in the town.</summary>
 	static void Town(int gems, int vip = 0)
 	{
-		World.Boot();
-		var creation = World.Find<PetCreation>();
-		creation.petRace = "Cat";
-		creation.petGender = 0;
-		creation.petFurColour = 1;
-		creation.petName = "Tom";
-		creation.CreateNewPet(0);
-		PetData.petToPlay = 0;
+		World.BootWithCat("Tom", 1);
 		PetData.petGems = gems;
 		PetData.SaveGems();
 		PetData.petVIP = vip;

@@ -2,7 +2,6 @@
 // makes one.
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
-using TouchControlsKit;
 using UnityEngine;
 using Xunit;
 
@@ -13,12 +12,7 @@ public class TownTests
 	/// <summary>Boots, saves a cat "Rex" (fur 2) in slot 0 as the menu does, and walks into town.</summary>
 	static GameObject Town(int gems = 0)
 	{
-		World.Boot();
-		TCKInput.SetAxis("Joystick0", 0f, 0f);
-		var creation = World.Find<PetCreation>();
-		creation.petGender = 0; creation.petRace = "Cat"; creation.petFurColour = 2; creation.petName = "Rex";
-		creation.CreateNewPet(0);
-		PetData.petToPlay = 0;
+		World.BootWithCat("Rex", 2);
 		PetData.petGems = gems;
 		PetData.SaveGems();
 		return Reload();

@@ -35,6 +35,17 @@ public static class World
 		Run(3f);
 	}
 
+	/// <summary>Boots to the main menu, makes a cat in slot 0 as the creation screen does, and
+	/// chooses it to play.</summary>
+	public static void BootWithCat(string name, int fur)
+	{
+		Boot();
+		var creation = Find<PetCreation>();
+		creation.petGender = 0; creation.petRace = "Cat"; creation.petFurColour = fur; creation.petName = name;
+		creation.CreateNewPet(0);
+		PetData.petToPlay = 0;
+	}
+
 	public static void Run(float seconds) => Engine.Run(seconds, Frame);
 
 	public static void Frames(int n = 1) { for (int i = 0; i < n; i++) Engine.Step(Frame); }

@@ -27,11 +27,18 @@ public static class Prefabs
 	/// MultiplayerPet_Init look up ("cu_cat_…" for cats, "cu_puppy_…" for dogs).</summary>
 	public static GameObject Pet(string race, string name, params Type[] scripts)
 	{
-		GameObject pet = Builder.Obj(name, typeof(CharacterController), typeof(Animator), typeof(AudioSource));
+		GameObject pet = Model(name, race, typeof(CharacterController), typeof(Animator), typeof(AudioSource));
 		pet.tag = "Player";
+		foreach (Type t in scripts) pet.AddComponent(t);
+		return pet;
+	}
+
+	/// <summary>A pet model of the race's rig with its body renderer and the given components.</summary>
+	public static GameObject Model(string name, string race, params Type[] components)
+	{
+		GameObject pet = Builder.Obj(name, components);
 		Bones(pet.transform, race);
 		Builder.Obj("Body", typeof(SkinnedMeshRenderer)).transform.SetParent(pet.transform, false);
-		foreach (Type t in scripts) pet.AddComponent(t);
 		return pet;
 	}
 

@@ -29,7 +29,7 @@ public static class TownScene
 				if (f.FieldType.IsArray && f.GetValue(shop) == null) f.SetValue(shop, Array.CreateInstance(f.FieldType.GetElementType(), 0));
 
 		// Quest giver 0 with its sign.
-		var giver = Model("QuestGiver", "Cat", typeof(DailyQuestGiver)).GetComponent<DailyQuestGiver>();
+		var giver = Prefabs.Model("QuestGiver", "Cat", typeof(DailyQuestGiver)).GetComponent<DailyQuestGiver>();
 		Place(giver.gameObject, 6f, 0f, 128f);
 		giver.questGiver_ID = 0;
 		giver.questGiver_TextMesh = Builder.Add<TextMesh>("QuestGiverSign");
@@ -37,11 +37,11 @@ public static class TownScene
 
 		for (int i = 0; i < 5; i++) Place(Builder.Obj("Gem_" + i, typeof(Gem)), -10f + 5f * i, 0.5f, 118f);
 
-		Place(Model("Dog_Cyber", "Dog", typeof(Animator), typeof(NavMeshAgent), typeof(Dog_Cyber)), 0f, 0f, 78f);
-		Place(Model("RandomPet_Cat", "Cat", typeof(Animator), typeof(NavMeshAgent), typeof(RandomPet)), -20f, 0f, 115f).GetComponent<RandomPet>().petRace = "Cat";
-		Place(Model("RandomPet_Dog", "Dog", typeof(Animator), typeof(NavMeshAgent), typeof(RandomPet)), 20f, 0f, 18f).GetComponent<RandomPet>().petRace = "Dog";
-		Place(Model("Seller_Fashion", "Cat", typeof(Seller_Randomizer)), 18f, 0f, 142f).GetComponent<Seller_Randomizer>().fur = 2;
-		Place(Model("Seller_ExpStore", "Cat", typeof(Seller_Randomizer)), -18f, 0f, 142f).GetComponent<Seller_Randomizer>().fur = 5;
+		Place(Prefabs.Model("Dog_Cyber", "Dog", typeof(Animator), typeof(NavMeshAgent), typeof(Dog_Cyber)), 0f, 0f, 78f);
+		Place(Prefabs.Model("RandomPet_Cat", "Cat", typeof(Animator), typeof(NavMeshAgent), typeof(RandomPet)), -20f, 0f, 115f).GetComponent<RandomPet>().petRace = "Cat";
+		Place(Prefabs.Model("RandomPet_Dog", "Dog", typeof(Animator), typeof(NavMeshAgent), typeof(RandomPet)), 20f, 0f, 18f).GetComponent<RandomPet>().petRace = "Dog";
+		Place(Prefabs.Model("Seller_Fashion", "Cat", typeof(Seller_Randomizer)), 18f, 0f, 142f).GetComponent<Seller_Randomizer>().fur = 2;
+		Place(Prefabs.Model("Seller_ExpStore", "Cat", typeof(Seller_Randomizer)), -18f, 0f, 142f).GetComponent<Seller_Randomizer>().fur = 5;
 
 		// Triggers, each where its building's door is.
 		Place(Builder.Obj("FashionShopTrigger", typeof(MiniTownFashionShopTrigger)), 20f, 0f, 136f);
@@ -68,15 +68,5 @@ public static class TownScene
 	{
 		go.transform.position = new Vector3(x, y, z);
 		return go;
-	}
-
-	/// <summary>A pet model of the race's rig with its body renderer, not the player's.</summary>
-	static GameObject Model(string name, string race, params Type[] scripts)
-	{
-		GameObject pet = Builder.Obj(name);
-		Prefabs.Bones(pet.transform, race);
-		Builder.Obj("Body", typeof(SkinnedMeshRenderer)).transform.SetParent(pet.transform, false);
-		foreach (Type t in scripts) pet.AddComponent(t);
-		return pet;
 	}
 }

@@ -50,9 +50,7 @@ public static class TownShops
 	{
 		string race = ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Race") == "Dog" ? "Dog" : "Cat";
 		string b = race == "Cat" ? "cu_cat_" : "cu_puppy_";
-		GameObject dummy = Builder.Obj("PetDummy", typeof(PetInitDummy));
-		Prefabs.Bones(dummy.transform, race);
-		Builder.Obj("Body", typeof(SkinnedMeshRenderer)).transform.SetParent(dummy.transform, false);
+		GameObject dummy = Prefabs.Model("PetDummy", race, typeof(PetInitDummy));
 		string neck = b + "spine/" + b + "spine1/" + b + "spine2/" + b + "neck0/" + b + "neck1";
 		var init = dummy.GetComponent<PetInitDummy>();
 		init.neckTransform = dummy.transform.Find(neck);
