@@ -81,6 +81,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Behaviours(true)) if (!b.destroyed) b.StepCoroutines(true);
 			foreach (var d in destroyQueue.ToArray())
 				if (d.time <= Time.time) { destroyQueue.Remove(d); d.obj.DestroyNow(); }
+			PlayerPrefs.SaveIfChanged();
 			keysDown.Clear();
 			mouseDown = false;
 			if (tapOnly) { touch = null; tapOnly = false; }

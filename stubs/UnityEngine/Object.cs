@@ -30,7 +30,6 @@ namespace UnityEngine
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			GameObject clone = CloneHierarchy(source);
-			clone.transform.SetParent(null);
 			clone.transform.position = position;
 			clone.transform.rotation = rotation;
 			clone.ActivateTree();

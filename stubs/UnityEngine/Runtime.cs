@@ -125,11 +125,13 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Kept in memory and written to File when the host names one.</summary>
+	/// <summary>Kept in memory and written to File, when the host names one, at the end of each
+	/// frame that changed them.</summary>
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, string> values = new Dictionary<string, string>();
 		static string file;
+		static bool changed;
 
 		/// <summary>Not Unity's: where the prefs are saved; null keeps them in memory only.</summary>
 		public static string File
@@ -148,19 +150,21 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void Reset() { file = null; values.Clear(); }
+		internal static void Reset() { file = null; values.Clear(); changed = false; }
 
 		public static bool HasKey(string key) => values.ContainsKey(key);
 		public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out string v) ? v : defaultValue;
 		public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out string v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : defaultValue;
 		public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
-		public static void SetString(string key, string value) { values[key] = value ?? ""; Save(); }
+		public static void SetString(string key, string value) { values[key] = value ?? ""; changed = true; }
 		public static void SetInt(string key, int value) => SetString(key, value.ToString(CultureInfo.InvariantCulture));
 		public static void SetFloat(string key, float value) => SetString(key, value.ToString("R", CultureInfo.InvariantCulture));
 
-		public static void Save()
+		internal static void SaveIfChanged()
 		{
-			if (file != null) System.IO.File.WriteAllLines(file, values.Select(p => p.Key + "\t" + Uri.EscapeDataString(p.Value)));
+			if (!changed || file == null) return;
+			System.IO.File.WriteAllLines(file, values.Select(p => p.Key + "\t" + Uri.EscapeDataString(p.Value)));
+			changed = false;
 		}
 	}
 
