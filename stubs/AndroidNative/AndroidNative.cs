@@ -160,16 +160,19 @@ public class AndroidInAppPurchaseManager
 	public void Purchase(string SKU)
 	{
 		Debug.Log("[billing] purchase " + SKU);
-		var purchase = new GooglePurchaseTemplate { SKU = SKU, OriginalJson = "{\"productId\":\"" + SKU + "\"}", Signature = "" };
+		GooglePurchaseTemplate purchase = Unsigned(SKU);
 		bool ok = paid;
 		if (ok) Inventory.owned.Add(SKU);
 		Engine.Later(() => ActionProductPurchased(new BillingResult { IsSuccess = ok, Response = ok ? 0 : 7, Message = ok ? "Success" : "Unpaid", Purchase = purchase }));
 	}
 
+	// The store's record of a purchase; this store signs nothing.
+	static GooglePurchaseTemplate Unsigned(string SKU) => new GooglePurchaseTemplate { SKU = SKU, OriginalJson = "{\"productId\":\"" + SKU + "\"}", Signature = "" };
+
 	public void Consume(string SKU)
 	{
 		bool ok = Inventory.owned.Remove(SKU);
-		var purchase = new GooglePurchaseTemplate { SKU = SKU, OriginalJson = "{\"productId\":\"" + SKU + "\"}", Signature = "" };
+		GooglePurchaseTemplate purchase = Unsigned(SKU);
 		Engine.Later(() => ActionProductConsumed(new BillingResult { IsSuccess = ok, Response = ok ? 0 : 8, Message = ok ? "Consumed" : "Item not owned", Purchase = purchase }));
 	}
 
