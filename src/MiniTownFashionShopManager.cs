@@ -13,6 +13,8 @@ public class MiniTownFashionShopManager : MonoBehaviour
 
     public MiniTownGUI mGUI;
 
+    public MiniTownManager mManager;
+
     public GameObject petDummy;
 
     private GameObject curHat;
@@ -237,6 +239,7 @@ public class MiniTownFashionShopManager : MonoBehaviour
             ObscuredPrefs.SetInt(sectionItem[this.shopSection] + "ToUse_PetSlot_" + PetData.petToPlay, item);
             this.playerPet.SendMessage("LoadPetData");
             this.playerPet.SendMessage("LoadPetGear");
+            this.mManager.SendMessage("SetFlyButton");
         }
     }
 

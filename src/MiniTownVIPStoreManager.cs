@@ -8,6 +8,7 @@ using CodeStage.AntiCheat.ObscuredTypes;
 public class MiniTownVIPStoreManager : MonoBehaviour {
 	public GameObject playerPet;
 	public MiniTownGUI mGUI;
+	public MiniTownManager mManager;
 	public GameObject petDummy;
 	private GameObject curVIPHat;
 	private GameObject curVIPGlasses;
@@ -89,6 +90,7 @@ public class MiniTownVIPStoreManager : MonoBehaviour {
 			ObscuredPrefs.SetInt(sectionItem[vipStoreSection] + "ToUse_PetSlot_" + PetData.petToPlay, item);
 			playerPet.SendMessage("LoadPetData");
 			playerPet.SendMessage("LoadPetGear");
+			mManager.SendMessage("SetFlyButton");
 		} else {
 			mGUI.label[56].text = LanguageManager.uiText[57];
 		}

@@ -67,11 +67,21 @@ public class ShopTests
 	[Fact]
 	public void EquippedItemIsWornAndStillWornAfterTheTownReloads()
 	{
-		Town(600);
+		Town(700);
 		Buy(0, 1);
 		Shop.Button_Fashion_Equip();
 		World.Frames(10);
 		Assert.True(PetWears("Hat_1"));
+		// The fly button follows the wings put on, with no reload.
+		Assert.False(Gui.window[7].activeSelf);
+		Buy(2, 1);
+		Shop.Button_Fashion_Equip();
+		World.Run(0.3f);
+		Assert.True(Gui.window[7].activeSelf);
+		Shop.Button_Fashion_Item(0);
+		Shop.Button_Fashion_Equip();
+		World.Run(0.3f);
+		Assert.False(Gui.window[7].activeSelf);
 		Engine.LoadNow(TownScene.Name);
 		World.Run(1f);
 		Assert.True(PetWears("Hat_1"));
