@@ -41,7 +41,7 @@ public static class Program
 			case "wait": WWW.Settle(); Engine.Run(float.Parse(w[1], CultureInfo.InvariantCulture), Frame); return;
 			case "enter": case "exit": Engine.Trigger(Pet(), Target(w[1]).gameObject, w[0] == "enter"); break;
 			case "move": TCKInput.SetAxis("Joystick0", F(w[1]), F(w[2])); break;
-			case "where": Console.WriteLine("  pet " + Pet().name + " at " + Pet().transform.position); return;
+			case "where": Where(); return;
 			case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
 			case "tap": Engine.Tap(w.Length > 2 ? new Vector2(F(w[1]), F(w[2])) : new Vector2(Screen.width / 2, Screen.height / 2)); break;
 			case "hold": Engine.Hold(new Vector2(F(w[1]), F(w[2]))); break;
@@ -51,6 +51,18 @@ public static class Program
 			default: Press(w[0], w.Length > 1 ? string.Join(" ", w.Skip(1)) : null); break;
 		}
 		Engine.Step(Frame);
+	}
+
+	/// <summary>Where the pet, the camera and the things the player watches move are: each other
+	/// object with a Rigidbody or a CharacterController, and minigame 1's arrow's heading.</summary>
+	static void Where()
+	{
+		GameObject pet = Pet();
+		Console.WriteLine("  pet " + pet.name + " at " + pet.transform.position);
+		if (Camera.main != null) Console.WriteLine("  camera at " + Camera.main.transform.position);
+		foreach (GameObject go in Engine.objects.Where(o => o != pet && o.activeInHierarchy && (o.GetComponent<Rigidbody>() != null || o.GetComponent<CharacterController>() != null)))
+			Console.WriteLine("  " + go.name + " at " + go.transform.position);
+		if (Builder.Find<Minigame_1_Arrow>() is Minigame_1_Arrow arrow) Console.WriteLine("  arrow heading " + Mathf.RoundToInt(arrow.transform.eulerAngles.y));
 	}
 
 	static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);

@@ -1,6 +1,7 @@
-// Minigames 0-5 (scenes 04_Minigame_0..5): each played through its scene from the start button to
-// the payout, then the payout rules, restart, pause and the way home. The test plays the physics:
-// it delivers the triggers the colliders would meet.
+// Minigames 0-5 (scenes 04_Minigame_0..5): each started from the town's minigames window, played
+// through the engine stand-in's physics, where the player's input decides the result, and its
+// payout seen on the town's HUD; then the payout rules, pause and the way home.
+using System;
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using TouchControlsKit;
@@ -9,336 +10,251 @@ using Xunit;
 
 public class MinigameTests
 {
-	/// <summary>A saved cat in slot 0 chosen to play, minigame n loaded and its pet spawned.</summary>
-	static void Play(int n)
-	{
-		World.Boot();
-		PetData.SaveSlotData(0, "Cat", 0, 0, "Tom", 1, 0, 1, 0, 100);
-		PetData.petToPlay = 0;
-		Load(n);
-	}
+	static void Do(params string[] actions) { foreach (string a in actions) Program.Act(a); }
 
-	static void Load(int n)
+	/// <summary>A cat made in the menu walks into the town and starts minigame n from the
+	/// minigames window.</summary>
+	static void FromTown(int n)
 	{
-		Engine.LoadNow("04_Minigame_" + n);
-		World.Frames(12);
+		World.BootWithCat("Tom", 1);
+		Engine.LoadNow(TownScene.Name);
+		World.Run(0.5f);
+		Do("enter MiniTownMinigamesTrigger", "MiniTownManager.Button_Start_Minigame " + n);
+		World.Frames(14);
+		Assert.Equal("04_Minigame_" + n, World.Scene);
 	}
 
 	/// <summary>Presses start and runs the countdown (2, 1, 0, -1, a second each).</summary>
-	static void Start(System.Action button) { button(); World.Run(4.2f); }
+	static void Start(int n) { Do("Minigame_" + n + "_Manager.Button_Start_Minigame"); World.Run(4.2f); }
 
-	static int Saved(string key) => ObscuredPrefs.GetInt(key);
-	static float Exp => ObscuredPrefs.GetFloat("Pet0Exp");
+	/// <summary>Restarts minigame n and starts it again.</summary>
+	static void Restart(int n) { Do("Minigame_" + n + "_Manager.Button_Restart"); World.Frames(14); Start(n); }
 
-	static void AssertPaid(int gems, int n, int score, float exp)
+	/// <summary>Runs frames, doing the player's part before each, until the run is over or the
+	/// time is up; true when it is over.</summary>
+	static bool Play(int n, float seconds, Action player = null)
 	{
-		Assert.Equal(gems, (int)PetData.petGems);
-		Assert.Equal(gems, Saved("PetGems"));
-		Assert.Equal(score, Saved("Minigame" + n + "Score"));
-		Assert.Equal(exp, Exp);
+		GameObject result = Window(n, 5);
+		for (int i = 0; i < seconds * 30 && !result.activeSelf; i++) { player?.Invoke(); World.Frames(); }
+		return result.activeSelf;
 	}
 
-	static int Count<T>() where T : Component => Engine.objects.Count(o => o.GetComponent<T>() != null);
-
-	/// <summary>The oldest tomato in flight, after at least one frame.</summary>
-	static GameObject NextTomato()
+	static GameObject Window(int n, int i)
 	{
-		do World.Frames(); while (World.Find<Minigame_0_Tomato>() == null);
-		return World.Find<Minigame_0_Tomato>().gameObject;
+		Component gui = Builder.Find(Builder.ScriptType("Minigame_" + n + "_GUI_Manager"));
+		return ((GameObject[])gui.GetType().GetField("window").GetValue(gui))[i];
 	}
 
-	/// <summary>The ball waiting in the yard, after at least one frame.</summary>
-	static GameObject Ball()
+	static int Label(int n, int i)
 	{
-		do World.Frames(); while (GameObject.FindGameObjectWithTag("Ball") == null);
-		return GameObject.FindGameObjectWithTag("Ball");
+		Component gui = Builder.Find(Builder.ScriptType("Minigame_" + n + "_GUI_Manager"));
+		return int.Parse(((UnityEngine.UI.Text[])gui.GetType().GetField("label").GetValue(gui))[i].text);
 	}
 
-	[Fact]
-	public void Minigame0_DodgedTomatoesScoreAndACaughtOneEndsThePaidRun()
+	static int Score(int n) => Label(n, 2);
+	static int Result(int n) => Label(n, 3);
+
+	/// <summary>Goes home; the town's HUD shows the gems the runs paid.</summary>
+	static void HomeShows(int n, int gems)
 	{
-		Play(0);
-		var m = World.Find<Minigame_0_Manager>();
-		var gui = World.Find<Minigame_0_GUI_Manager>();
-		Assert.NotNull(m.playerTransform.GetComponent<SP_PetController>());
-		Start(m.Button_Start_Minigame);
-		Assert.True(gui.window[0].activeSelf);
-		Assert.Equal("-1", gui.label[1].text);
-
-		GameObject first = NextTomato();
-		float z = first.transform.position.z;
-		World.Frames(3);
-		Assert.True(first.transform.position.z > z);
-		Assert.Equal(6f, first.GetComponent<Minigame_0_Tomato>().tomatoSpeed);
-
-		// Ten dodged tomatoes give 1 each, from the eleventh 2 each.
-		GameObject despawn = World.Find<Minigame_0_Despawn>().gameObject;
-		for (int i = 0; i < 12; i++) Engine.Trigger(NextTomato(), despawn, true);
-		Assert.Equal("14", gui.label[2].text);
-
-		GameObject catcher = World.Find<Minigame_0_TomatoCatcher>().gameObject;
-		Assert.Same(m.playerTransform, catcher.transform.parent);
-		Engine.Trigger(NextTomato(), catcher, true);
-		Assert.True(gui.window[5].activeSelf);
-		Assert.Equal("14", gui.label[3].text);
-		AssertPaid(14, 0, 14, 7f);
-		World.Frames();
-		int shot = Count<Minigame_0_Tomato>();
-		World.Run(3f);
-		Assert.Equal(shot, Count<Minigame_0_Tomato>());
-	}
-
-	[Fact]
-	public void Minigame1_JumpsTheArrowScoresItsSpeedUpsAndAHitEndsThePaidRun()
-	{
-		Play(1);
-		var m = World.Find<Minigame_1_Manager>();
-		var gui = World.Find<Minigame_1_GUI_Manager>();
-		var arrow = World.Find<Minigame_1_Arrow>();
-		GameObject mark = GameObject.Find("arrowSpeedIncrease"), petCollider = World.Find<Minigame_1_PetCollider>().gameObject;
-		Engine.Tap(Vector2.zero);
-		World.Frames();
-		Assert.False(m.playerTransform.GetComponent<Animator>().GetBool("Jumping"));
-		Start(m.Button_Start_Minigame);
-		float angle = arrow.transform.eulerAngles.y;
-		World.Frames(3);
-		Assert.NotEqual(angle, arrow.transform.eulerAngles.y);
-
-		Engine.Trigger(arrow.gameObject, mark, true);
-		Assert.Equal("5", gui.label[2].text);
-		Assert.Equal(80f, arrow.arrowSpeed);
-		Engine.Tap(Vector2.zero);
-		World.Frames();
-		Assert.True(m.playerTransform.GetComponent<Animator>().GetBool("Jumping"));
-		World.Run(1f);
-		Assert.False(petCollider.GetComponent<Collider>().enabled);
-		Engine.Trigger(arrow.gameObject, mark, true);
-		World.Run(0.7f);
-		Assert.True(petCollider.GetComponent<Collider>().enabled);
-		Assert.False(m.playerTransform.GetComponent<Animator>().GetBool("Jumping"));
-
-		Engine.Trigger(arrow.gameObject, petCollider, true);
-		Assert.True(gui.window[5].activeSelf);
-		Assert.False(arrow.isGameStarted);
-		Assert.Equal("10", gui.label[3].text);
-		AssertPaid(10, 1, 10, 5f);
-	}
-
-	[Fact]
-	public void Minigame2_TouchHalvesSteerTheWalkAndAnObstacleEndsItPayingTheDistance()
-	{
-		Play(2);
-		var m = World.Find<Minigame_2_Manager>();
-		var gui = World.Find<Minigame_2_GUI_Manager>();
-		Transform pet = m.playerTransform;
-		Assert.Equal(27, Engine.objects.Count(o => o.name.StartsWith("Obstacle_") && o.name.EndsWith("(Clone)")));
-		Start(m.Button_Start_Minigame);
-
-		Engine.Hold(new Vector2(1000, 300));
-		World.Run(1f);
-		Assert.True(pet.eulerAngles.y > 20 && pet.eulerAngles.y <= 60);
-		Engine.Hold(new Vector2(100, 300));
+		Do("Minigame_" + n + "_Manager.Button_Go_Home_Ask", "Minigame_" + n + "_Manager.Button_Go_Home_Yes");
 		World.Run(1.5f);
-		Assert.True(pet.eulerAngles.y > 300);
-		Engine.Hold(null);
-		World.Run(5f);
-		Assert.True(Camera.main.transform.position.z > pet.position.z - 3.5f);
-
-		int distance = int.Parse(gui.label[2].text);
-		Assert.True(distance >= 4);
-		GameObject block = Engine.objects.First(o => o.tag == "Obstacle");
-		Engine.Trigger(World.Find<Minigame_2_PetCollider>().gameObject, block, true);
-		Assert.True(gui.window[5].activeSelf);
-		AssertPaid(distance, 2, distance, distance / 2);
-		float z = pet.position.z;
-		World.Run(1f);
-		Assert.Equal(z, pet.position.z);
+		Assert.Equal(TownScene.Name, World.Scene);
+		Assert.Equal(gems, ObscuredPrefs.GetInt("PetGems"));
+		Assert.Equal(gems.ToString(), World.Find<MiniTownGUI>().label[0].text);
 	}
 
-	[Fact]
-	public void Minigame3_GradedTapsRaceFourBotsAndTheFinishPays75Less15PerBotAhead()
+	static Transform Pet => Program.Pet().transform;
+
+	/// <summary>Holds the joystick toward a point of the yard until the pet is there.</summary>
+	static void WalkTo(Vector3 to)
 	{
-		Play(3);
-		var m = World.Find<Minigame_3_Manager>();
-		var gui = World.Find<Minigame_3_GUI_Manager>();
-		Assert.All(m.playerBot, b => Assert.Equal("Untagged", b.gameObject.tag));
-		GameObject finish = World.Find<Minigame_3_Finish>().gameObject;
-		Start(m.Button_Start_Minigame);
-		var pet = m.playerTransform.GetComponent<Minigame_3_Pet_Controller>();
-
-		// A tap near an end of the slider is a poor grade, one in the middle band full speed.
-		gui.slider.value = 10;
-		Engine.Tap(Vector2.zero);
-		World.Frames();
-		Assert.InRange(pet.m_Speed, 0.95f, 1f);
-		Assert.True(gui.slider.value < 2);
-
-		var racers = m.playerBot.Append(pet.transform).ToList();
-		int ahead = 0;
-		for (int frame = 0; frame < 3000 && racers.Contains(pet.transform); frame++)
+		for (int i = 0; i < 300; i++)
 		{
-			if (gui.slider.value >= 46 && gui.slider.value <= 54) Engine.Tap(Vector2.zero);
+			Vector3 d = to - Pet.position;
+			d.y = 0;
+			if (d.magnitude < 0.2f) break;
+			TCKInput.SetAxis("Joystick0", d.normalized.x, d.normalized.z);
 			World.Frames();
-			foreach (Transform r in racers.Where(r => r.position.z >= 40).ToList())
-			{
-				racers.Remove(r);
-				Engine.Trigger(r.gameObject, finish, true);
-				if (r != pet.transform) ahead++;
-			}
 		}
-		int reward = 75 - 15 * ahead;
-		Assert.True(gui.window[5].activeSelf);
-		Assert.Equal(reward.ToString(), gui.label[3].text);
-		AssertPaid(reward, 3, reward, reward / 2);
-		float z = pet.transform.position.z;
-		World.Run(1f);
-		Assert.Equal(z, pet.transform.position.z);
+		TCKInput.SetAxis("Joystick0", 0f, 0f);
 	}
+	static void Tap() => Engine.Tap(Vector2.zero);
 
 	[Fact]
-	public void Minigame4_TapJumpsAndTheFinishPaysTheDistanceRun()
+	public void Minigame0_AStillPetIsHitAndSteppingOutOfTheTomatoesPathScoresMore()
 	{
-		Play(4);
-		var m = World.Find<Minigame_4_Manager>();
-		var gui = World.Find<Minigame_4_GUI_Manager>();
-		Transform pet = m.playerTransform;
-		Start(m.Button_Start_Minigame);
-		World.Run(1f);
-		Assert.InRange(pet.position.z, 5f, 6.5f);
+		FromTown(0);
+		Start(0);
+		Assert.True(Play(0, 20f));
+		int still = Result(0);
 
-		Engine.Tap(Vector2.zero);
-		World.Frames();
-		Assert.True(pet.GetComponent<Animator>().GetBool("Jumping"));
-		World.Run(1.1f);
-		Assert.True(pet.position.y > 0.3f);
-		World.Run(0.6f);
-		Assert.False(pet.GetComponent<Animator>().GetBool("Jumping"));
-
-		GameObject finish = World.Find<Minigame_4_Finish>().gameObject;
-		while (pet.position.z < 100) World.Frames();
-		int distance = int.Parse(gui.label[2].text);
-		Assert.InRange(distance, 98, 100);
-		Engine.Trigger(pet.gameObject, finish, true);
-		Assert.True(gui.window[5].activeSelf);
-		AssertPaid(distance, 4, distance, distance / 2);
-		Assert.False(pet.GetComponent<Animator>().GetBool("Moving"));
-	}
-
-	[Fact]
-	public void Minigame5_PushedBallsInTheHoleAddScoreAndTimeAndTheTimerEndsWithThePetStopped()
-	{
-		Play(5);
-		var m = World.Find<Minigame_5_Manager>();
-		var gui = World.Find<Minigame_5_GUI_Manager>();
-		Transform pet = m.playerTransform;
-		GameObject hole = World.Find<Minigame_5_Hole>().gameObject;
-		Start(m.Button_Start_Minigame);
-		Assert.Equal("60", gui.label[17].text);
-		try
+		// Dodging: away from any tomato flying at the pet's lane.
+		Restart(0);
+		Assert.False(Play(0, 30f, () =>
 		{
-			TCKInput.SetAxis("Joystick0", 0, 1);
-			World.Run(0.5f);
-			Assert.True(pet.position.z > 0.5f);
-			GameObject ball = GameObject.FindGameObjectWithTag("Ball");
-			Engine.ControllerHit(pet.gameObject, ball, Vector3.forward);
-			Assert.Equal(new Vector3(0, 0, 2), ball.GetComponent<Rigidbody>().velocity);
+			Transform pet = Pet;
+			Transform near = Engine.objects.Select(o => o.GetComponent<Minigame_0_Tomato>()).Where(t => t != null && t.transform.position.z < pet.position.z)
+				.Select(t => t.transform).Where(t => Mathf.Abs(t.position.x - pet.position.x) < 1.3f).OrderByDescending(t => t.position.z).FirstOrDefault();
+			TCKInput.SetAxis("Joystick0", near == null ? 0f : pet.position.x >= near.position.x ? 1f : -1f, 0f);
+		}));
+		TCKInput.SetAxis("Joystick0", 0f, 0f);
+		int dodged = Score(0);
+		Assert.True(dodged > still, dodged + " <= " + still);
+		// Restarting pays the unfinished run once.
+		Do("Minigame_0_Manager.Button_Restart");
+		World.Frames(14);
+		HomeShows(0, still + dodged);
+		Assert.Equal(still + dodged, ObscuredPrefs.GetInt("Minigame0Score"));
+	}
 
-			Engine.Trigger(ball, hole, true);
-			Assert.Equal("10", gui.label[2].text);
-			Assert.Equal(65, m.timer);
-			World.Frames(2);
-			Assert.False(ball);
-			Assert.NotNull(GameObject.FindGameObjectWithTag("Ball"));
+	[Fact]
+	public void Minigame1_TheArrowEndsARunWithoutJumpsAndJumpsInTimeScore()
+	{
+		FromTown(1);
+		Start(1);
+		Assert.True(Play(1, 10f));
+		Assert.Equal(5, Result(1));
 
-			// The stick stays held through the end: the pet must stop all the same.
-			World.Run(40f);
-			Assert.True(gui.window[5].activeSelf);
-			Assert.Equal("10", gui.label[3].text);
-			AssertPaid(10, 5, 10, 5f);
-			Assert.False(World.Logged("StopWalking has no receiver"));
-			Assert.False(pet.GetComponent<Animator>().GetBool("Moving"));
-			Vector3 at = pet.position;
-			World.Run(1f);
-			Assert.Equal(at, pet.position);
-		}
-		finally { TCKInput.SetAxis("Joystick0", 0, 0); }
+		// A tap about a second before the arrow reaches the pet (heading 0 or 180).
+		Restart(1);
+		var arrow = World.Find<Minigame_1_Arrow>();
+		// The arrow speeds up at each mark until a jump can't come round in time.
+		Assert.True(Play(1, 20f, () =>
+		{
+			float left = (180f - arrow.transform.eulerAngles.y % 180f) / arrow.arrowSpeed;
+			if (left < 1.05f && left > 0.9f && !Pet.GetComponent<Animator>().GetBool("Jumping")) Tap();
+		}));
+		int jumped = Result(1);
+		Assert.True(jumped >= 15, jumped.ToString());
+		HomeShows(1, 5 + jumped);
+	}
+
+	[Fact]
+	public void Minigame2_LeavingTheRoadEndsTheRunAndSteeringRoundObstaclesGoesFurther()
+	{
+		FromTown(2);
+		Start(2);
+		Engine.Hold(new Vector2(1000, 300));
+		Assert.True(Play(2, 20f));
+		Engine.Hold(null);
+		Assert.True(Pet.position.x > 1.5f);
+		int offRoad = Result(2);
+
+		// Steering: to the wider side of the next obstacle ahead, within the road.
+		Restart(2);
+		Transform collider = World.Find<Minigame_2_PetCollider>().transform;
+		Play(2, 30f, () =>
+		{
+			Transform pet = Pet;
+			Transform next = Engine.objects.Where(o => o.name == "Block" && o.transform.position.z > collider.position.z - 0.6f)
+				.OrderBy(o => o.transform.position.z).First().transform;
+			float target = next.position.x >= 0 ? next.position.x - 1.1f : next.position.x + 1.1f;
+			float heading = Mathf.Clamp((target - pet.position.x) * 60f, -50f, 50f), now = (pet.eulerAngles.y + 180f) % 360f - 180f;
+			Engine.Hold(now < heading - 3f ? new Vector2(1000, 300) : now > heading + 3f ? new Vector2(100, 300) : (Vector2?)null);
+		});
+		Engine.Hold(null);
+		Do("Minigame_2_Manager.Button_Pause");
+		int steered = Score(2);
+		Assert.True(steered > 20 && steered > offRoad, steered + " vs " + offRoad);
+		HomeShows(2, offRoad + steered);
+	}
+
+	[Fact]
+	public void Minigame3_BadlyTimedTapsFinishBehindTheBotsAndGoodTapsWin75()
+	{
+		FromTown(3);
+		var gui = World.Find<Minigame_3_GUI_Manager>();
+		Start(3);
+		// Taps near the slider's ends give the worst grade.
+		Assert.True(Play(3, 60f, () => { if (gui.slider.value > 5 && gui.slider.value < 12) Tap(); }));
+		int slow = Result(3);
+		Assert.True(slow < 75, slow.ToString());
+
+		Restart(3);
+		gui = World.Find<Minigame_3_GUI_Manager>();
+		Assert.True(Play(3, 60f, () => { if (gui.slider.value >= 46 && gui.slider.value <= 54) Tap(); }));
+		Assert.Equal(75, Result(3));
+		HomeShows(3, slow + 75);
+	}
+
+	[Fact]
+	public void Minigame4_AnObstacleStopsThePetUnlessItJumpsItToTheFinish()
+	{
+		FromTown(4);
+		Start(4);
+		Assert.True(Play(4, 10f));
+		int stopped = Result(4);
+		Assert.InRange(Pet.position.z, 10f, 12f);
+
+		// A tap when the next obstacle is 1.3 ahead: the pet lifts off 0.9 s later from there.
+		Restart(4);
+		Assert.True(Play(4, 60f, () =>
+		{
+			Transform pet = Pet;
+			float ahead = Engine.objects.Where(o => o.tag == "Obstacle").Select(o => o.transform.position.z - pet.position.z).Where(d => d > 0).DefaultIfEmpty(99).Min();
+			if (ahead <= 1.3f && pet.position.y < 0.01f && !pet.GetComponent<Animator>().GetBool("Jumping")) Tap();
+		}));
+		Assert.True(Pet.position.z > 99f);
+		int finished = Result(4);
+		Assert.InRange(finished, 98, 100);
+		HomeShows(4, stopped + finished);
+	}
+
+	[Fact]
+	public void Minigame5_ABallPushedIntoTheHoleAddsTenAndFiveSeconds()
+	{
+		FromTown(5);
+		var m = World.Find<Minigame_5_Manager>();
+		Vector3 hole = World.Find<Minigame_5_Hole>().transform.position;
+		Start(5);
+		GameObject ball = GameObject.FindGameObjectWithTag("Ball");
+		Assert.Equal(0f, ball.transform.position.y, 2);
+
+		// Round the ball, well clear of it, to its far side from the hole, then walk through it
+		// toward the hole.
+		Vector3 at = ball.transform.position, aim = (hole - at).normalized, side = Vector3.Cross(aim, Vector3.up);
+		if (Vector3.Dot(Pet.position - at, side) < 0) side = -side;
+		foreach (Vector3 to in new[] { at + side * 3f, at - aim * 2.5f, hole }) WalkTo(to);
+		int timer = m.timer;
+		for (int i = 0; i < 150 && ball; i++) { timer = m.timer; World.Frames(); }
+		// Five seconds more, less the timer's tick of 1 s when it falls in the same frame.
+		Assert.InRange(m.timer - timer, 4, 5);
+		Assert.False(ball);
+		Assert.Equal(10, Score(5));
+		World.Frames();
+		Assert.NotNull(GameObject.FindGameObjectWithTag("Ball"));
+		Assert.True(Play(5, 80f));
+		Assert.Equal(10, Result(5));
+		HomeShows(5, 10);
 	}
 
 	[Fact]
 	public void ExpIsHalfTheScoreRaisedToOneAndCappedAtAThousand()
 	{
-		Play(0);
-		var m0 = World.Find<Minigame_0_Manager>();
-		Start(m0.Button_Start_Minigame);
-		Engine.Trigger(NextTomato(), World.Find<Minigame_0_Despawn>().gameObject, true);
-		Engine.Trigger(NextTomato(), World.Find<Minigame_0_TomatoCatcher>().gameObject, true);
-		AssertPaid(1, 0, 1, 1f);
+		FromTown(0);
+		World.Find<Minigame_0_Manager>().Add_Score(1);
+		HomeShows(0, 1);
+		Assert.Equal(1f, ObscuredPrefs.GetFloat("Pet0Exp"));
 
-		// 201 balls score 2010; going home pays the unfinished run, capped at 1000 exp, which
-		// levels the pet from 1 to 4 (thresholds 100, 230, 529).
-		Load(5);
-		var m5 = World.Find<Minigame_5_Manager>();
-		Start(m5.Button_Start_Minigame);
-		GameObject hole = World.Find<Minigame_5_Hole>().gameObject;
-		for (int i = 0; i < 201; i++)
-		{
-			Engine.Trigger(Ball(), hole, true);
-		}
-		m5.Button_Go_Home_Ask();
-		m5.Button_Go_Home_Yes();
-		Assert.Equal(2011, (int)PetData.petGems);
-		Assert.Equal(2010, Saved("Minigame5Score"));
-		Assert.Equal(4, Saved("Pet0Level"));
-		Assert.Equal(1001f - 100 - 230 - 529, Exp);
-		Assert.True(World.Find<Minigame_5_GUI_Manager>().window[7].activeSelf);
-		World.Frames(3);
-		Assert.Equal("02_MiniTown", World.Scene);
-	}
-
-	[Fact]
-	public void RestartPaysAnUnfinishedRunOnceAndTheRaceOnlyAtTheFinish()
-	{
-		Play(1);
-		var m = World.Find<Minigame_1_Manager>();
-		Start(m.Button_Start_Minigame);
-		Engine.Trigger(World.Find<Minigame_1_Arrow>().gameObject, GameObject.Find("arrowSpeedIncrease"), true);
-		m.Button_Restart();
-		AssertPaid(5, 1, 5, 2f);
-		Assert.True(World.Find<Minigame_1_GUI_Manager>().window[7].activeSelf);
+		// Going home pays an unfinished score of 2010, capped at 1000 exp, which levels the pet
+		// from 1 to 4 (thresholds 100, 230, 529).
+		Do("enter MiniTownMinigamesTrigger", "MiniTownManager.Button_Start_Minigame 1");
 		World.Frames(14);
-		var again = World.Find<Minigame_1_Manager>();
-		Assert.NotSame(m, again);
-		Assert.True(World.Find<Minigame_1_GUI_Manager>().window[2].activeSelf);
-
-		// A run that ended has been paid: restarting pays nothing more.
-		Start(again.Button_Start_Minigame);
-		var arrow = World.Find<Minigame_1_Arrow>().gameObject;
-		Engine.Trigger(arrow, GameObject.Find("arrowSpeedIncrease"), true);
-		Engine.Trigger(arrow, World.Find<Minigame_1_PetCollider>().gameObject, true);
-		AssertPaid(10, 1, 10, 4f);
-		again.Button_Restart();
-		World.Frames(14);
-		AssertPaid(10, 1, 10, 4f);
-
-		Load(3);
-		var m3 = World.Find<Minigame_3_Manager>();
-		Start(m3.Button_Start_Minigame);
-		World.Run(3f);
-		Assert.True(m3.playerTransform.position.z > 5);
-		m3.Button_Restart();
-		World.Frames(3);
-		Assert.Equal(10, (int)PetData.petGems);
-		Assert.Equal(0, Saved("Minigame3Score"));
-		Assert.NotSame(m3, World.Find<Minigame_3_Manager>());
+		World.Find<Minigame_1_Manager>().Add_Score(2010);
+		HomeShows(1, 2011);
+		Assert.Equal(2010, ObscuredPrefs.GetInt("Minigame1Score"));
+		Assert.Equal(4, ObscuredPrefs.GetInt("Pet0Level"));
+		Assert.Equal(1001f - 100 - 230 - 529, ObscuredPrefs.GetFloat("Pet0Exp"));
 	}
 
 	[Fact]
 	public void PauseFreezesTheGameContinueRestoresItsSpeedAndEscapeClosesTheHomePrompt()
 	{
-		Play(2);
+		FromTown(2);
 		var m = World.Find<Minigame_2_Manager>();
 		var gui = World.Find<Minigame_2_GUI_Manager>();
-		Start(m.Button_Start_Minigame);
+		Start(2);
 		World.Run(10.2f);
 		Assert.Equal(1.5f, Time.timeScale);
 
@@ -372,6 +288,5 @@ public class MinigameTests
 		m.Button_Go_Home_No();
 		Assert.False(gui.window[6].activeSelf);
 		Assert.Equal("04_Minigame_2", World.Scene);
-		Assert.Equal(0, (int)PetData.petGems);
 	}
 }

@@ -224,14 +224,14 @@ public class OnlineTests
 		Join(OnlineScenes.Pvp);
 		var me = pet.GetComponent<MultiplayerPet_Init>();
 		me.petHP = 0;
-		Enter<Graveyard_Area_Trigger>();
+		// Falling off the graveyard lands the dead pet back in it, where its countdown starts.
+		pet.transform.position = new Vector3(-190f, -20f, 120f);
+		World.Frames(2);
+		Assert.True(Near(At, new Vector3(-200f, 2f, 120f)));
 		Assert.True(ui.window[10].activeSelf);
 		Assert.True(Camera.main.GetComponent<MultiplayerCamera_Manager>().deadEffect.enabled);
 		Assert.False(ui.ressurect_Button.interactable);
 		Assert.Equal(1, ObscuredPrefs.GetInt("IsPlayer_0 _Dead"));
-		pet.transform.position = new Vector3(-190f, -20f, 120f);
-		Enter<Graveyard_Falling_Respawn_Trigger>();
-		Assert.True(Near(At, new Vector3(-200f, 2f, 120f)));
 		World.Run(5.1f);
 		Assert.Equal("15", ui.label[19].text);
 		World.Run(17f);
@@ -253,14 +253,14 @@ public class OnlineTests
 		ui.Button_Slide_Yes();
 		Assert.False(ui.window[8].activeSelf);
 		Assert.True(Near(At, new Vector3(-16.7f, 9.55f, 87f)));
-		World.Run(1.5f);
+		// Each checkpoint the pet slides into sends it on to the next, down to the finish.
 		foreach (string cp in new[] { "Slide_Checkpoint_1", "Slide_Checkpoint_2", "Slide_Finish" })
 		{
-			GameObject c = GameObject.Find(cp);
-			Assert.True(Near(At, c.transform.position));
-			Engine.Trigger(pet, c, true);
-			World.Run(1.2f);
+			Vector3 c = GameObject.Find(cp).transform.position;
+			for (int i = 0; i < 60 && !Near(At, c, 2f); i++) World.Frames();
+			Assert.True(Near(At, c, 2f), cp);
 		}
+		World.Frames();
 		Assert.False(pet.GetComponent<MultiplayerPet_Controller>().sliding);
 		Vector3 from = At;
 		TCKInput.SetAxis("Joystick0", 1f, 0f);
@@ -271,7 +271,8 @@ public class OnlineTests
 		from = At;
 		Enter<MiniTownOnLine_Jumper>();
 		World.Run(0.4f);
-		Assert.Equal(4.5f, At.y - from.y, 0);
+		// 15 units a second for 0.3 s: nine or ten frames, as the clock falls.
+		Assert.InRange(At.y - from.y, 4.4f, 5.1f);
 		Enter<Falling_Respawn_Trigger>();
 		Assert.True(Near(At, new Vector3(-2f, 2f, 130f)));
 

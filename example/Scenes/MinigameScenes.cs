@@ -1,7 +1,8 @@
 // Scenes 5 to 10: the six minigames. Each has its Manager, GUI_Manager and Spawner, the camera
 // controller on the Main Camera (minigames 2 to 5), the trigger objects its scripts meet (tomato
-// catcher and despawn, arrow, pet colliders, finish lines, obstacles, hole) and, as prefabs, what
-// it instantiates (tomato, splash, obstacles, ball, sparks). Positions are plain numbers.
+// catcher and despawn, arrow, pet colliders, finish lines, obstacles, road edges, hole), the floor
+// where a pet or a ball must land (minigames 4 and 5) and, as prefabs, what it instantiates
+// (tomato, splash, obstacles, ball, sparks). Positions are plain numbers.
 using System;
 using UnityEngine;
 
@@ -60,18 +61,20 @@ public static class MinigameScenes
 		Trigger<Minigame_0_Despawn>("Despawn", new Vector3(0, 0.4f, -2), new Vector3(10, 2, 1)).tomatoSplashPrefab = splash;
 	}
 
-	/// <summary>The arrow turns about the origin and sweeps over the pet at x 4.7 and the speed-up
-	/// mark opposite it.</summary>
+	/// <summary>The arrow turns about the origin from heading 45, sweeping over the speed-up mark
+	/// at heading 90 and 270, then the pet at x 4.7 (heading 0 and 180).</summary>
 	static void Minigame1()
 	{
-		Trigger<Minigame_1_Arrow>("Arrow", Vector3.zero, new Vector3(10, 0.3f, 0.3f));
-		Builder.Obj("arrowSpeedIncrease", typeof(Collider)).transform.position = new Vector3(-4.7f, 0.12f, 0);
+		Trigger<Minigame_1_Arrow>("Arrow", Vector3.zero, new Vector3(10, 0.3f, 0.3f)).transform.rotation = Quaternion.Euler(0, 45, 0);
+		Builder.Obj("arrowSpeedIncrease", typeof(Collider)).transform.position = new Vector3(0, 0.12f, -4.7f);
 		Builder.Find<Minigame_1_Spawner>().petCollider = Trigger<Minigame_1_PetCollider>("PetCollider", new Vector3(4.7f, 0.12f, 0), new Vector3(0.6f, 0.8f, 0.6f)).transform;
 	}
 
-	/// <summary>The manager lays the obstacles along z; the collider rides on the pet.</summary>
+	/// <summary>The manager lays the obstacles along z; the collider rides on the pet; the road's
+	/// edges at x ±2.25 end the run as an obstacle does.</summary>
 	static void Minigame2()
 	{
+		foreach (int side in new[] { -1, 1 }) Solid("RoadEdge", new Vector3(side * 2.75f, 0.5f, 110), new Vector3(1, 2, 240)).tag = "Obstacle";
 		var obstacles = new Transform[13];
 		for (int k = 0; k < 13; k++) obstacles[k] = Prefab("Minigames/Obstacle_" + k).transform;
 		Builder.Find<Minigame_2_Manager>().obstaclesArray = obstacles;
@@ -86,23 +89,21 @@ public static class MinigameScenes
 		Trigger<Minigame_3_Finish>("Finish", new Vector3(0, 0, 40), new Vector3(10, 2, 0.5f));
 	}
 
-	/// <summary>The pet runs up lane x -2.5 from z 1.5 past an obstacle every 12 units to the
-	/// finish at z 100.</summary>
+	/// <summary>The pet runs up lane x -2.5 from z 1.5 on a floor (top at y -0.5, under the pet's
+	/// feet) past a low obstacle every 12 units to the finish at z 100.</summary>
 	static void Minigame4()
 	{
+		Solid("Floor", new Vector3(-2.5f, -1, 50), new Vector3(4, 1, 120));
 		Builder.Find<Minigame_4_Spawner>().petColl = Trigger<Minigame_4_PetCollider>("PetCollider", new Vector3(-2.5f, 0, 1.5f), new Vector3(0.6f, 0.8f, 0.6f)).GetComponent<Collider>();
-		for (int z = 12; z < 100; z += 12)
-		{
-			GameObject block = Builder.Obj("Obstacle", typeof(Collider));
-			block.tag = "Obstacle";
-			block.transform.position = new Vector3(-2.5f, 0.3f, z);
-		}
+		for (int z = 12; z < 100; z += 12) Solid("Obstacle", new Vector3(-2.5f, -0.3f, z), new Vector3(1, 0.4f, 0.2f)).tag = "Obstacle";
 		Trigger<Minigame_4_Finish>("Finish", new Vector3(0, 0, 100), new Vector3(10, 2, 0.5f));
 	}
 
-	/// <summary>Balls drop at one of four spots around the hole in the middle of the yard.</summary>
+	/// <summary>Balls drop at one of four spots of the yard's floor (top at y -0.5, under the pet's
+	/// feet) and are pushed into the hole at z 6.</summary>
 	static void Minigame5()
 	{
+		Solid("Floor", new Vector3(0, -1, 0), new Vector3(16, 1, 16));
 		var manager = Builder.Find<Minigame_5_Manager>();
 		manager.ball = Prefab("Minigames/Ball");
 		manager.sparks = Prefab("Minigames/Sparks");
@@ -118,6 +119,14 @@ public static class MinigameScenes
 		box.size = size;
 		c.transform.position = position;
 		return c;
+	}
+
+	static GameObject Solid(string name, Vector3 position, Vector3 size)
+	{
+		GameObject go = Builder.Obj(name, typeof(Collider));
+		go.GetComponent<Collider>().size = size;
+		go.transform.position = position;
+		return go;
 	}
 
 	static GameObject Prefab(string path) => (GameObject)Resources.Load(path);

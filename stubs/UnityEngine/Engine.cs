@@ -1,6 +1,6 @@
 // Not Unity's API: the small host interface of the engine stand-in. The example program and the
-// tests use it to register scenes and prefabs, step frames, and deliver what the physics engine
-// and the touch screen would (triggers, controller hits, keys, taps).
+// tests use it to register scenes and prefabs, step frames, and deliver what the player's pet
+// meets by hand (a trigger) and what the touch screen would (keys, taps).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -53,6 +53,7 @@ namespace UnityEngine
 			frameCount = 0;
 			Time.Reset();
 			SceneManager.Reset();
+			Physics.Reset();
 			PlayerPrefs.Reset();
 			log.Clear();
 		}
@@ -78,6 +79,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in all) if (b.started && Live(b)) Call(b, "Update", null);
 			foreach (MonoBehaviour b in Behaviours(true)) if (!b.destroyed) b.StepCoroutines(false);
 			foreach (MonoBehaviour b in all) if (b.started && Live(b)) Call(b, "LateUpdate", null);
+			Physics.Step();
 			foreach (MonoBehaviour b in Behaviours(true)) if (!b.destroyed) b.StepCoroutines(true);
 			foreach (var d in destroyQueue.ToArray())
 				if (d.time <= Time.time) { destroyQueue.Remove(d); d.obj.DestroyNow(); }
@@ -135,21 +137,23 @@ namespace UnityEngine
 		{
 			// Inactive objects have no colliders in play.
 			if (!mover.activeInHierarchy || !trigger.activeInHierarchy) return;
-			string message = enter ? "OnTriggerEnter" : "OnTriggerExit";
-			Collider moverCollider = ColliderOf(mover), triggerCollider = ColliderOf(trigger);
-			foreach (MonoBehaviour b in trigger.GetComponents<MonoBehaviour>()) Call(b, message, moverCollider);
-			foreach (MonoBehaviour b in mover.GetComponents<MonoBehaviour>()) Call(b, message, triggerCollider);
+			Touch(ColliderOf(mover), ColliderOf(trigger), enter ? "OnTriggerEnter" : "OnTriggerExit");
 		}
 
-		/// <summary>Delivers OnControllerColliderHit to the object whose CharacterController ran into other.</summary>
-		public static void ControllerHit(GameObject controller, GameObject other, Vector3 moveDirection)
+		internal static void Touch(Collider a, Collider b, string message)
 		{
-			var hit = new ControllerColliderHit { collider = ColliderOf(other), moveDirection = moveDirection };
-			foreach (MonoBehaviour b in controller.GetComponents<MonoBehaviour>()) Call(b, "OnControllerColliderHit", hit);
+			foreach (MonoBehaviour s in b.gameObject.GetComponents<MonoBehaviour>()) Call(s, message, a);
+			foreach (MonoBehaviour s in a.gameObject.GetComponents<MonoBehaviour>()) Call(s, message, b);
 		}
 
-		// An object the host has not given a collider gets a default one, as its mesh would have.
-		static Collider ColliderOf(GameObject go) => go.GetComponent<Collider>() ?? go.AddComponent<Collider>();
+		// An object the host has not given a collider gets a default one, as its mesh would have;
+		// one met by hand is a trigger, so it doesn't stand in the way.
+		static Collider ColliderOf(GameObject go)
+		{
+			Collider c = go.GetComponent<Collider>();
+			if (c == null) { c = go.AddComponent<Collider>(); c.isTrigger = true; }
+			return c;
+		}
 
 		/// <summary>The key reads as pressed down during the next frame.</summary>
 		public static void PressKey(KeyCode key) => keysDown.Add(key);
