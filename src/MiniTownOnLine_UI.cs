@@ -258,7 +258,7 @@ public class MiniTownOnLine_UI : MonoBehaviour
 	/// </summary>
 	public void Button_Quit_To_OffLine_Yes()
 	{
-		if (onlinePet.GetComponent<PhotonView>().isMine)
+		if (onlinePet != null && onlinePet.GetComponent<PhotonView>().isMine)
 		{
 			CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt("Pet" + PetData.petToPlay + "HP", onlinePet.GetComponent<MultiplayerPet_Init>().petHP);
 		}

@@ -339,5 +339,8 @@ public class OnlineTests
 		World.Run(1f);
 		Assert.Equal("Too much players OnLine\nPlease try again later", ui.label[0].text);
 		Assert.Equal("Okay", ui.label[1].text);
+		ui.Button_Quit_To_OffLine_Yes();
+		World.Run(0.5f);
+		Assert.Equal(TownScene.Name, World.Scene);
 	}
 }
