@@ -33,7 +33,7 @@ namespace UnityEngine
 		public static readonly List<string> log = new List<string>();
 		/// <summary>Called with what a player would notice: texts set, windows opened or closed.</summary>
 		public static event Action<string> Notice;
-		internal static void Shown(UI.Text t) => Notice?.Invoke("text " + Path(t.transform) + ": " + t.text.Replace("\n", "\\n"));
+		internal static void Shown(Component c, string text) => Notice?.Invoke("text " + Path(c.transform) + ": " + text.Replace("\n", "\\n"));
 		internal static void Switched(GameObject go) => Notice?.Invoke((go.activeSelf ? "open " : "close ") + Path(go.transform));
 		static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 

@@ -10,7 +10,7 @@ namespace UnityEngine.UI
 	public class Text : Graphic
 	{
 		string value = "";
-		public string text { get => value; set { this.value = value ?? ""; Engine.Shown(this); } }
+		public string text { get => value; set { this.value = value ?? ""; Engine.Shown(this, this.value); } }
 	}
 
 	public class Image : Graphic
