@@ -31,8 +31,11 @@ public static class Builder
 	/// <summary>The first object of the scene holding a T.</summary>
 	public static T Find<T>() where T : Component => (T)Find(typeof(T));
 
-	public static Component Find(Type t) =>
-		Engine.objects.Where(o => !o.destroyed && !o.isAsset).Select(o => o.GetComponent(t)).FirstOrDefault(c => c != null);
+	public static Component Find(Type t) => All(t).FirstOrDefault();
+
+	/// <summary>Every object of the scene holding a t, first built first.</summary>
+	public static IEnumerable<Component> All(Type t) =>
+		Engine.objects.Where(o => !o.destroyed && !o.isAsset).Select(o => o.GetComponent(t)).Where(c => c != null);
 
 	/// <summary>A type of the game's own scripts by name.</summary>
 	public static Type ScriptType(string name) => typeof(MainMenu).Assembly.GetType(name);

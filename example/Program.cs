@@ -39,7 +39,7 @@ public static class Program
 		switch (w[0])
 		{
 			case "wait": WWW.Settle(); Engine.Run(float.Parse(w[1], CultureInfo.InvariantCulture), Frame); return;
-			case "enter": case "exit": Engine.Trigger(Pet(), Target(w[1]).gameObject, w[0] == "enter"); break;
+			case "enter": case "exit": Engine.Trigger(Pet(), Target(w[1], Pet().transform.position).gameObject, w[0] == "enter"); break;
 			case "move": TCKInput.SetAxis("Joystick0", F(w[1]), F(w[2])); break;
 			case "where": Console.WriteLine("  pet " + Pet().name + " at " + Pet().transform.position); return;
 			case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
@@ -60,10 +60,12 @@ public static class Program
 		(GameObject.FindGameObjectsWithTag("Player").FirstOrDefault(p => p.GetComponent<PhotonView>() is PhotonView v ? v.isMine : p.GetComponent<PetInit>() != null)
 		?? GameObject.FindGameObjectWithTag("Player")) ?? throw new InvalidOperationException("no pet in the scene");
 
-	static Component Target(string className)
+	/// <summary>The scene's object holding that script: the first built, or the nearest to a point.</summary>
+	static Component Target(string className, Vector3? near = null)
 	{
 		System.Type t = Builder.ScriptType(className) ?? throw new ArgumentException("no script " + className);
-		return Builder.Find(t) ?? throw new InvalidOperationException(className + " is not in the scene");
+		return Builder.All(t).OrderBy(c => near == null ? 0f : Vector3.Distance(c.transform.position, near.Value)).FirstOrDefault()
+			?? throw new InvalidOperationException(className + " is not in the scene");
 	}
 
 	/// <summary>A button press: Class.Method with an optional int or text argument.</summary>

@@ -210,9 +210,9 @@ public class TownTests
 		Do("enter Gem", "enter Gem");
 		Assert.Equal(1, (int)PetData.petGems);
 		Assert.Equal("1", Gui.label[0].text);
-		Assert.Null(GameObject.Find("Gem_0"));
+		Assert.Null(GameObject.Find("Gem_2"));
 		pet = Reload();
-		Assert.Null(GameObject.Find("Gem_0"));
+		Assert.Null(GameObject.Find("Gem_2"));
 		Engine.Trigger(pet, GameObject.Find("Gem_1"), true);
 		Assert.Equal(2, (int)PetData.petGems);
 
