@@ -48,6 +48,9 @@ public static class Program
 			case "release": Engine.Hold(null); break;
 			case "answer": AndroidDialog.Answer(w[1].ToLower() == "yes" ? AndroidDialogResult.YES : AndroidDialogResult.NO); break;
 			case "type": Type(w[1], string.Join(" ", w.Skip(2))); break;
+			case "cloud": PhotonNetwork.unreachable = w[1] == "off"; PhotonNetwork.serverFull = w[1] == "full"; break;
+			case "join": OtherPlayer.Join(w[1], w[2]); break;
+			case "as": OtherPlayer.As(w[1], w[2], string.Join(" ", w.Skip(3))); break;
 			default: Press(w[0], w.Length > 1 ? string.Join(" ", w.Skip(1)) : null); break;
 		}
 		Engine.Step(Frame);

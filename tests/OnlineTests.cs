@@ -49,9 +49,6 @@ public class OnlineTests
 		Assert.True(Near(Camera.main.transform.position, At + new Vector3(0f, 6f, -3.5f), 0.5f));
 		Assert.Contains("Tom has joined the game", Chat);
 		Assert.Equal("Players: 1", ui.label[5].text);
-		PhotonNetwork.AddRemotePlayer("Rex");
-		World.Run(5f);
-		Assert.Equal("Players: 2", ui.label[5].text);
 
 		// A pet that died in the PVP town comes back there at the graveyard, with HP and frags shown.
 		ObscuredPrefs.SetInt("IsPlayer_0 _Dead", 1);
@@ -123,8 +120,8 @@ public class OnlineTests
 		Assert.Contains("again", Chat);
 
 		// Another player's message reaches this chat box, filtered alike.
-		var (rex, _) = Player2();
-		ui.GetComponent<PhotonView>().RPCFrom(rex, "PostMessage", "Rex", "shit happens");
+		OtherPlayer.Join("Rex", "Dog");
+		OtherPlayer.As("Rex", "say", "shit happens");
 		Assert.Contains("Rex:</color><i> **** happens", Chat);
 
 		World.Run(2f);
@@ -134,6 +131,21 @@ public class OnlineTests
 		Assert.DoesNotContain("hi", Chat);
 		ui.Button_Close_Censored_Word_Warning();
 		Assert.False(ui.window[6].activeSelf);
+	}
+
+	[Fact]
+	public void AnotherPlayersJoinAndLeaveNoticesAndThePlayerCount()
+	{
+		Join(OnlineScenes.NoPvp);
+		GameObject dog = OtherPlayer.Join("Rex", "Dog");
+		Assert.Contains("<color=#64e000>Rex has joined the game</color>", Chat);
+		World.Run(5f);
+		Assert.Equal("Players: 2", ui.label[5].text);
+		OtherPlayer.As("Rex", "leave");
+		Assert.Contains("<color=#e00000>Rex has left the game</color>", Chat);
+		World.Run(5f);
+		Assert.Equal("Players: 1", ui.label[5].text);
+		Assert.False(dog);
 	}
 
 	[Fact]
@@ -179,20 +191,11 @@ public class OnlineTests
 		[PunRPC] void DamageHPRPC(int sound, PhotonMessageInfo info) => from.Add(info.sender);
 	}
 
-	/// <summary>Rex joins with his dog, which his client set up with its data.</summary>
-	static (PhotonPlayer, GameObject) Player2(float z = 131f)
-	{
-		PhotonPlayer rex = PhotonNetwork.AddRemotePlayer("Rex");
-		GameObject dog = PhotonNetwork.InstantiateFor(rex, "Prefabs/Dog_Prefab_OnLine", new Vector3(-2f, 2f, z), Quaternion.identity);
-		dog.GetComponent<PhotonView>().RPCFrom(rex, "ApplyPetData", 0, "Rex", 2, 3, 0, "Dog", 0, 0, 0, 0, 0, 0, 0, 0, 100);
-		return (rex, dog);
-	}
-
 	[Fact]
 	public void PvpHitsTakeTenHpUntilDeathAndFragTheAttackerSafeAreaProtects()
 	{
 		Join(OnlineScenes.Pvp);
-		var (rex, dog) = Player2(133f);
+		GameObject dog = OtherPlayer.Join("Rex", "Dog");
 		Hits hits = dog.AddComponent<Hits>();
 		ui.Button_Attack();
 		Assert.Empty(hits.from);
@@ -203,19 +206,18 @@ public class OnlineTests
 		Assert.Equal("Player_Rex", dog.name);
 
 		var me = pet.GetComponent<MultiplayerPet_Init>();
-		var view = pet.GetComponent<PhotonView>();
 		Enter<Safe_Area_Trigger>();
-		view.RPCFrom(rex, "DamageHPRPC", 3);
+		OtherPlayer.As("Rex", "bite");
 		Assert.Equal(100, me.petHP);
 		Enter<Safe_Area_Trigger>(false);
 		Assert.True(ui.window[9].activeSelf);
-		view.RPCFrom(rex, "DamageHPRPC", 3);
+		OtherPlayer.As("Rex", "bite");
 		Assert.Equal(90, me.petHP);
 		Assert.StartsWith("HP: 90", me.nameTextMesh.text);
-		for (int i = 0; i < 9; i++) view.RPCFrom(rex, "DamageHPRPC", 3);
+		for (int i = 0; i < 9; i++) OtherPlayer.As("Rex", "bite");
 		Assert.Equal(0, me.petHP);
 		Assert.True(Near(At, new Vector3(-200f, 2f, 120f)));
-		Assert.Equal(1, rex.GetScore());
+		Assert.Equal(1, dog.GetComponent<PhotonView>().owner.GetScore());
 	}
 
 	[Fact]
@@ -290,8 +292,8 @@ public class OnlineTests
 	public void LeavesByPauseMenuSavingHpAndLoadsTheOfflineTown()
 	{
 		Join(OnlineScenes.Pvp);
-		var (rex, _) = Player2(140f);
-		pet.GetComponent<PhotonView>().RPCFrom(rex, "DamageHPRPC", 3);
+		OtherPlayer.Join("Rex", "Dog");
+		OtherPlayer.As("Rex", "bite");
 		Enter<MiniTownOffLineTownPortalTrigger>();
 		Assert.True(ui.window[12].activeSelf);
 		Enter<MiniTownOffLineTownPortalTrigger>(false);

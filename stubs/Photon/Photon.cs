@@ -2,7 +2,8 @@
 // cloud with one local player. Connecting, joining or creating a room, the On… callbacks delivered
 // by name to the scene's behaviours at the next frame, Instantiate from a registered prefab with a
 // PhotonView that is mine, RPCs dispatched to [PunRPC] methods, the player list and scores,
-// Disconnect leading to OnLeftRoom, LoadLevel. A test or the host can add a second player's pet.
+// Disconnect leading to OnLeftRoom, LoadLevel. The host and tests play other players: one joins,
+// gets a pet (a view that is theirs, not mine), sends RPCs, and leaves with their objects.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -193,6 +194,14 @@ public static class PhotonNetwork
 		others.Add(p);
 		Engine.Broadcast("OnPhotonPlayerConnected", p);
 		return p;
+	}
+
+	/// <summary>Not PUN's: another player leaves the room; the cloud removes their objects.</summary>
+	public static void RemoveRemotePlayer(PhotonPlayer p)
+	{
+		others.Remove(p);
+		foreach (GameObject go in Engine.objects.Where(o => o.GetComponent<PhotonView>()?.owner == p).ToArray()) UnityEngine.Object.Destroy(go);
+		Engine.Broadcast("OnPhotonPlayerDisconnected", p);
 	}
 
 	public static void Disconnect()
