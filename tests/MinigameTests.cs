@@ -79,6 +79,7 @@ public class MinigameTests
 		}
 		TCKInput.SetAxis("Joystick0", 0f, 0f);
 	}
+
 	static void Tap() => Engine.Tap(Vector2.zero);
 
 	[Fact]
