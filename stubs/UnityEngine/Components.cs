@@ -41,10 +41,7 @@ namespace UnityEngine
 			transform.position += motion;
 			foreach (Collider other in Physics.Overlapping(this))
 				if (!other.isTrigger && other.attachedRigidbody != null)
-				{
-					var hit = new ControllerColliderHit { collider = other, moveDirection = motion.normalized };
-					foreach (MonoBehaviour b in gameObject.GetComponents<MonoBehaviour>()) Engine.Call(b, "OnControllerColliderHit", hit);
-				}
+					SendMessage("OnControllerColliderHit", new ControllerColliderHit { collider = other, moveDirection = motion.normalized }, SendMessageOptions.DontRequireReceiver);
 			return CollisionFlags.None;
 		}
 

@@ -142,8 +142,8 @@ namespace UnityEngine
 
 		internal static void Touch(Collider a, Collider b, string message)
 		{
-			foreach (MonoBehaviour s in b.gameObject.GetComponents<MonoBehaviour>()) Call(s, message, a);
-			foreach (MonoBehaviour s in a.gameObject.GetComponents<MonoBehaviour>()) Call(s, message, b);
+			b.SendMessage(message, a, SendMessageOptions.DontRequireReceiver);
+			a.SendMessage(message, b, SendMessageOptions.DontRequireReceiver);
 		}
 
 		// An object the host has not given a collider gets a default one, as its mesh would have;
