@@ -57,13 +57,16 @@ public static class Program
 	}
 
 	/// <summary>Where the pet, the camera and the things the player watches move are: each other
-	/// object with a Rigidbody or a CharacterController, and minigame 1's arrow's heading.</summary>
+	/// object with a Rigidbody or a CharacterController, each obstacle up to 8 ahead of the pet
+	/// along z, and minigame 1's arrow's heading.</summary>
 	static void Where()
 	{
 		GameObject pet = Pet();
 		Console.WriteLine("  pet " + pet.name + " at " + pet.transform.position);
 		if (Camera.main != null) Console.WriteLine("  camera at " + Camera.main.transform.position);
 		foreach (GameObject go in Engine.objects.Where(o => o != pet && o.activeInHierarchy && (o.GetComponent<Rigidbody>() != null || o.GetComponent<CharacterController>() != null)))
+			Console.WriteLine("  " + go.name + " at " + go.transform.position);
+		foreach (GameObject go in GameObject.FindGameObjectsWithTag("Obstacle").Where(o => o.transform.position.z - pet.transform.position.z is float dz && dz >= 0 && dz <= 8))
 			Console.WriteLine("  " + go.name + " at " + go.transform.position);
 		if (Builder.Find<Minigame_1_Arrow>() is Minigame_1_Arrow arrow) Console.WriteLine("  arrow heading " + Mathf.RoundToInt(arrow.transform.eulerAngles.y));
 	}
