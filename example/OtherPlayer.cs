@@ -10,6 +10,9 @@ using UnityEngine.SceneManagement;
 public static class OtherPlayer
 {
 	static readonly Dictionary<string, string> races = new Dictionary<string, string>();
+	static readonly Dictionary<PhotonPlayer, int> hp = new Dictionary<PhotonPlayer, int>();
+
+	static OtherPlayer() => PhotonNetwork.OwnersClient += Received;
 
 	/// <summary>The player joins; their client spawns their pet near the player's pet, sends its
 	/// data (MultiplayerPet_Init.LoadPetData), their join notice (Announce_New_Player) and, in the
@@ -18,6 +21,7 @@ public static class OtherPlayer
 	{
 		PhotonPlayer p = PhotonNetwork.AddRemotePlayer(name);
 		races[name] = race;
+		hp[p] = 100;
 		GameObject pet = PhotonNetwork.InstantiateFor(p, "Prefabs/" + race + "_Prefab_OnLine", Program.Pet().transform.position + new Vector3(0f, 0f, 2f), Quaternion.identity);
 		pet.GetComponent<PhotonView>().RPCFrom(p, "ApplyPetData", 0, name, 1, 1, 0, race, 0, 0, 0, 0, 0, 0, 0, 0, 100);
 		Room().RPCFrom(p, "AnnounceMessage", "<color=#64e000>" + name, LanguageManager.onlineText[13] + "</color>");
@@ -30,7 +34,26 @@ public static class OtherPlayer
 		for (;;)
 		{
 			yield return new WaitForSeconds(3f);
-			view.RPCFrom(p, "UpdateHP_RPC", 100, 0, p.NickName, 0, 1, 1, p.GetScore());
+			Tag(p, view);
+		}
+	}
+
+	/// <summary>Their name tag, with their current HP and frags.</summary>
+	static void Tag(PhotonPlayer p, PhotonView view) => view.RPCFrom(p, "UpdateHP_RPC", hp[p], 0, p.NickName, 0, 1, 1, p.GetScore());
+
+	/// <summary>Our bite reaches their client, which takes it as its own DamageHPRPC does: 10 HP
+	/// off, their tag and the hit sound sent, and at 0 their pet to the graveyard and the frag to us.</summary>
+	static void Received(PhotonView view, string methodName, object[] parameters)
+	{
+		if (methodName != "DamageHPRPC") return;
+		PhotonPlayer p = view.owner;
+		hp[p] -= 10;
+		Tag(p, view);
+		view.RPCFrom(p, "HitSoundRPC", parameters[0]);
+		if (hp[p] <= 0)
+		{
+			view.transform.position = new Vector3(-200f, 2f, 120f);
+			PhotonNetwork.player.AddScore(1);
 		}
 	}
 

@@ -3,7 +3,8 @@
 // by name to the scene's behaviours at the next frame, Instantiate from a registered prefab with a
 // PhotonView that is mine, RPCs dispatched to [PunRPC] methods, the player list and scores,
 // Disconnect leading to OnLeftRoom, LoadLevel. The host and tests play other players: one joins,
-// gets a pet (a view that is theirs, not mine), sends RPCs, and leaves with their objects.
+// gets a pet (a view that is theirs, not mine), sends RPCs, gets ours on their pet, and leaves
+// with their objects.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -81,7 +82,11 @@ public class PhotonView : UnityEngine.MonoBehaviour
 	/// <summary>A scene view (no owner) belongs to the local client, the room's only master here.</summary>
 	public bool isMine => owner == null || owner.IsLocal;
 
-	public void RPC(string methodName, PhotonTargets target, params object[] parameters) => Dispatch(PhotonNetwork.player, methodName, parameters);
+	public void RPC(string methodName, PhotonTargets target, params object[] parameters)
+	{
+		Dispatch(PhotonNetwork.player, methodName, parameters);
+		if (!isMine) PhotonNetwork.OwnersClient?.Invoke(this, methodName, parameters);
+	}
 
 	/// <summary>Not PUN's: an RPC on this view as sent by another player, for tests and the host.</summary>
 	public void RPCFrom(PhotonPlayer sender, string methodName, params object[] parameters) => Dispatch(sender, methodName, parameters);
@@ -125,6 +130,10 @@ public static class PhotonNetwork
 	public static NetworkingPeer networkingPeer { get; } = new NetworkingPeer();
 	public static string playerName { get => player.NickName; set => player.NickName = value; }
 	public static PhotonPlayer[] playerList => room == null ? new PhotonPlayer[0] : new[] { player }.Concat(others).ToArray();
+
+	/// <summary>Not PUN's: the other players' clients, played by the host. An RPC that we send on a
+	/// view another player owns reaches its owner's client (view.owner) here as well.</summary>
+	public static Action<PhotonView, string, object[]> OwnersClient;
 
 	/// <summary>Not PUN's: the next connection fails (no internet) or finds the server full.</summary>
 	public static bool unreachable, serverFull;
