@@ -37,7 +37,7 @@ public class DailyQuestGiver : MonoBehaviour
 
     void Start()
     {
-        currentDay = DateTime.Now.Day;
+        currentDay = (DateTime.Today - DateTime.MinValue).Days;
         lastDay = ObscuredPrefs.GetInt("LastDayDailyQuest");
         isQuestCompleted = ObscuredPrefs.GetInt("IsQuestCompleted_" + questGiver_ID);
 

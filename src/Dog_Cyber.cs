@@ -27,7 +27,7 @@ public class Dog_Cyber : MonoBehaviour
         m_Agent.destination = petTransform.position;
 
         cyberDogCaught = ObscuredPrefs.GetInt("CyberDogCaught");
-        currentDay = DateTime.Now.Day;
+        currentDay = (DateTime.Today - DateTime.MinValue).Days;
         lastDay = ObscuredPrefs.GetInt("CyberLastDay");
         // A new calendar day clears the caught flag before it is checked.
         if (currentDay != lastDay)

@@ -54,7 +54,7 @@ public class Gem : MonoBehaviour
     {
         // The yield values are ignored; each yield just waits one frame.
         yield return 0;                                     //waits till the next update
-        currentDay = DateTime.Now.Day;
+        currentDay = (DateTime.Today - DateTime.MinValue).Days;
 
         yield return 1;                                     //waits till the next update
         lastDay = ObscuredPrefs.GetInt("LastDayGem");

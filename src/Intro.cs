@@ -21,7 +21,7 @@ public class Intro : MonoBehaviour
 	{
 		if (logo.color.a < 1 && !isDecreasing)
 		{
-            logo.color += new Color (1, 1, 1, Time.deltaTime * 1);
+            logo.color += new Color (0, 0, 0, Time.deltaTime * 1);
 		}
 		else if (logo.color.a >= 1 && !isDecreasing)
 		{
@@ -31,7 +31,7 @@ public class Intro : MonoBehaviour
 		if (logo.color.a > 0 && isDecreasing)
 		{
             // Fades out at half the fade-in rate, about two seconds from full.
-            logo.color += new Color (1, 1, 1, Time.deltaTime * -0.5f);
+            logo.color += new Color (0, 0, 0, Time.deltaTime * -0.5f);
 		}
 
         logo.transform.localScale += new Vector3(0.05f * Time.deltaTime,

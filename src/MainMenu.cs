@@ -49,7 +49,7 @@ public class MainMenu : MonoBehaviour
 		Button_Change_Sound ((int)isSoundDisabled);
 
 		//ADS REWARD
-		currentDay = DateTime.Now.Day;
+		currentDay = (DateTime.Today - DateTime.MinValue).Days;
 		lastDay = ObscuredPrefs.GetInt ("LastDay");
 		isPlayerRewarded = ObscuredPrefs.GetInt ("IsPlayerRewarded");
 

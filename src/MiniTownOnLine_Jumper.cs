@@ -8,8 +8,8 @@ public class MiniTownOnLine_Jumper : MonoBehaviour {
 	
     void OnTriggerEnter(Collider other) {
 
-        // There is no tag check here, so every collider entering needs a PhotonView.
-        if (other.GetComponent<PhotonView>().isMine) {
+        // Pets are tagged "Player" and carry a PhotonView; only the local player's own pet is lifted.
+        if (other.tag == "Player" && other.GetComponent<PhotonView>().isMine) {
 
             other.SendMessage("Jumper_Trigger",SendMessageOptions.RequireReceiver);
 

@@ -233,7 +233,10 @@ public class MiniTownOnLine_UI : MonoBehaviour
 		}
 		else if (window[3].activeSelf)
 		{
-			Banner_Show();
+			if (!AdMob_Ads_Manager.isAdsDisabled)
+			{
+				Banner_Show();
+			}
 			window[3].SetActive(false);
 			window[1].SetActive(true);
 		}

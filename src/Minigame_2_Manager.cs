@@ -90,8 +90,7 @@ public class Minigame_2_Manager : MonoBehaviour
 	{
 		Time.timeScale = 1.0f;
 
-		// Here the loading window is only shown when the game had not ended; after a finished game
-		// the reload starts without it.
+		// A game that had not ended pays out here; a finished game was paid by Stop_Minigame.
 		if (!isGameEnded)
 		{
 			if (m_Score > 0)
@@ -117,6 +116,7 @@ public class Minigame_2_Manager : MonoBehaviour
 		mGUI.window[4].SetActive(false);
 		mGUI.window[5].SetActive(false);
 		mGUI.window[6].SetActive(false);
+		mGUI.window[7].SetActive(true);
 		asyncLoading = SceneManager.LoadSceneAsync("04_Minigame_2");
 		mGUI.loadingBarImage.fillAmount = MathFunc.Rounding(asyncLoading.progress, 3);
 	}

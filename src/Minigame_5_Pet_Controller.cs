@@ -89,7 +89,7 @@ public class Minigame_5_Pet_Controller : MonoBehaviour
 
                 }
 
-            if (dashing && m_Animator.GetBool("Dashing")) {
+            if (!dashing && m_Animator.GetBool("Dashing")) {
 
                 m_Animator.SetBool("Dashing", false);
 
@@ -111,7 +111,7 @@ public class Minigame_5_Pet_Controller : MonoBehaviour
 	        					m_Pet.SetTrailOff();
 							}
 						}
-						if(dashing && m_Animator.GetBool("Dashing")){
+						if(!dashing && m_Animator.GetBool("Dashing")){
 							m_Animator.SetBool("Dashing", false);
                 			m_Pet.SetTrailOff();
 						}

@@ -101,9 +101,9 @@ public class MultiplayerPet_Controller : Photon.MonoBehaviour
                     }
                 }
 
-                // A dash started before moving has its animation cleared on the first moving
-                // frame. Its speed boost stays until StopDashing.
-                if (dashing)
+                // A Dashing animation left on once the dash is over is cleared; during a dash
+                // StopDashing ends it.
+                if (!dashing)
                 {
                     if (m_Animator.GetBool("Dashing"))
                     {
@@ -132,7 +132,7 @@ public class MultiplayerPet_Controller : Photon.MonoBehaviour
                     }
                 }
 
-                if (dashing)
+                if (!dashing)
                 {
                     if (m_Animator.GetBool("Dashing"))
                     {
@@ -145,15 +145,17 @@ public class MultiplayerPet_Controller : Photon.MonoBehaviour
         else
         {
 
-            // Clearing gait flags while locked keeps a walk or run animation from playing during a
-            // jump, fly, slide or command.
+            // Clearing gait flags, and the trail with them, while locked keeps a walk or run
+            // animation from playing during a jump, fly, slide or command.
             if (m_Animator.GetBool("Walking"))
             {
                 m_Animator.SetBool("Walking", false);
+                m_Pet.SendMessage("TrailOff");
             }
             if (m_Animator.GetBool("Moving"))
             {
                 m_Animator.SetBool("Moving", false);
+                m_Pet.SendMessage("TrailOff");
             }
 
             if (jumping)
@@ -198,8 +200,8 @@ public class MultiplayerPet_Controller : Photon.MonoBehaviour
     private void Jumper_Trigger()
     {
         jumper = true;
-        // Passed by name so it could be stopped with StopCoroutine by name. It is never stopped
-        // here, so a second trigger within 0.3 s can end the first one early.
+        // A second trigger within 0.3 s stops the first timer, so the lift lasts 0.3 s from the last.
+        StopCoroutine("StopJumpTrigger");
         StartCoroutine("StopJumpTrigger", 0.3f);
     }
 

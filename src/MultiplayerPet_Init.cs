@@ -470,7 +470,7 @@ public class MultiplayerPet_Init : Photon.MonoBehaviour
 
         ressurectTimer -= 1;
         Camera.main.SendMessage("Update_Dead_Counter", ressurectTimer, SendMessageOptions.RequireReceiver);
-        if(ressurectTimer > -1)
+        if(ressurectTimer > 0)
         {
             StartCoroutine("Ressurect_Thread", 1.0f);
         }

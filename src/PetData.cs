@@ -206,7 +206,10 @@ public class PetData : MonoBehaviour {
 			isPlayerDead = ObscuredPrefs.GetInt ("IsPlayer_" + petToPlay + " _Dead");
 		} else {
 			StopCoroutine ("AgeTimerAutoSave");
-			ObscuredPrefs.SetFloat ("Pet" + petToPlay + "AgeTimer", curPetAgeTimer);
+			// Only a running timer belongs to the pet in play; another slot may be chosen since.
+			if (isAgeTimerEnabled == true) {
+				ObscuredPrefs.SetFloat ("Pet" + petToPlay + "AgeTimer", curPetAgeTimer);
+			}
 			isAgeTimerEnabled = false;
 			if (Application.platform == RuntimePlatform.WindowsEditor) {
 				Debug.Log ("Age Timer Saved: " + curPetAgeTimer);

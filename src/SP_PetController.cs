@@ -80,7 +80,7 @@ public class SP_PetController : MonoBehaviour
                     }
                 }
 
-                if (dashing && m_Animator.GetBool("Dashing"))
+                if (!dashing && m_Animator.GetBool("Dashing"))
                 {
                     m_Animator.SetBool("Dashing", false);
                     m_Pet.SetTrailOn();
@@ -105,7 +105,7 @@ public class SP_PetController : MonoBehaviour
                     }
                 }
 
-                if (dashing && m_Animator.GetBool("Dashing"))
+                if (!dashing && m_Animator.GetBool("Dashing"))
                 {
                     m_Animator.SetBool("Dashing", false);
                     m_Pet.SetTrailOff();

@@ -48,7 +48,7 @@ public class WeatherManager : MonoBehaviour
         if (playerTransform == null)
         {
             // The player object is named "Player_" plus the saved name of the pet in play.
-            playerTransform = GameObject.Find("Player_" + ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Name")).transform;
+            playerTransform = GameObject.Find("Player_" + ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Name"))?.transform;
             audioSource.Play();
             ParticleSystem.EmissionModule rainEm = rain.emission;
             rainEm.enabled = true;
@@ -65,7 +65,7 @@ public class WeatherManager : MonoBehaviour
     {
         if (playerTransform == null)
         {
-            playerTransform = GameObject.Find("Player_" + ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Name")).transform;
+            playerTransform = GameObject.Find("Player_" + ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Name"))?.transform;
             audioSource.Stop();
             ParticleSystem.EmissionModule rainEm = rain.emission;
             rainEm.enabled = false;

@@ -239,6 +239,13 @@ public class BackgroundTests
 		Assert.Equal(shown, AndroidAdMobController.Instance.InterstitialsShown);
 		Assert.False(World.Logged("[ads]"));
 		Assert.True(World.Logged("Ads disabled"));
+		// Back from the online town's pause menu brings no banner either.
+		Engine.LoadNow(OnlineScenes.NoPvp);
+		World.Run(1.5f);
+		var ui = World.Find<MiniTownOnLine_UI>();
+		ui.Button_Pause_Menu();
+		ui.Button_Arrow_Back();
+		Assert.False(ui.window[5].activeSelf);
 	}
 
 	[Fact]
@@ -320,6 +327,9 @@ public class BackgroundTests
 		PhotonNetwork.unreachable = true;
 		Engine.LoadNow(OnlineScenes.NoPvp);
 		World.Run(5f);
+		// The master client's rain may reach this client before its pet is in.
+		World.Find<MiniTownOnLine_Manager>().photonView.RPCFrom(PhotonNetwork.AddRemotePlayer("Rex"), "StartRainToAll");
+		Assert.True(Raining(weather));
 		new GameObject("Player_Tom").transform.position = new Vector3(1f, 2f, 3f);
 		World.Run(2.5f);
 		Assert.True(new Vector3(1f, 20f, 3f) == weather.transform.position);

@@ -185,7 +185,7 @@ public class MainMenuTests
 		SceneManager.LoadSceneAsync(MenuScene.Name);
 		World.Frames(3);
 		Assert.False(Gui.buttons[4].activeSelf);
-		ObscuredPrefs.SetInt("LastDay", DateTime.Now.Day % 28 + 1);
+		ObscuredPrefs.SetInt("LastDay", (DateTime.Today.AddDays(-1) - DateTime.MinValue).Days);
 		SceneManager.LoadSceneAsync(MenuScene.Name);
 		World.Frames(3);
 		Assert.True(Gui.buttons[4].activeSelf);

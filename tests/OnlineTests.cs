@@ -87,6 +87,7 @@ public class OnlineTests
 		TCKInput.SetAxis("Joystick0", 0f, 1f);
 		World.Run(1f);
 		Assert.Equal(6f, At.z - from.z, 1);
+		Assert.True(Anim.GetBool("Dashing"));
 		World.Run(4.5f);
 
 		ui.Button_Pet_Walk();

@@ -7,7 +7,7 @@ using Xunit;
 
 public class TownTests
 {
-	static readonly int Yesterday = DateTime.Now.AddDays(-1).Day;
+	static readonly int Yesterday = (DateTime.Today.AddDays(-1) - DateTime.MinValue).Days;
 
 	/// <summary>Boots, saves a cat "Rex" (fur 2) in slot 0 as the menu does, and walks into town.</summary>
 	static GameObject Town(int gems = 0)
@@ -78,8 +78,12 @@ public class TownTests
 		Do("MiniTownManager.Button_Pet_Walk", "MiniTownManager.Button_Pet_Dash");
 		Assert.Equal("Walk\nMode", Gui.label[74].text);
 		z = pet.transform.position.z;
-		Do("move 0 1", "wait 1", "move 0 0");
+		Do("move 0 1", "wait 1");
+		Assert.True(pet.GetComponent<Animator>().GetBool("Dashing"));
+		Do("move 0 0");
 		Assert.InRange(pet.transform.position.z - z, 5.9f, 6.4f);
+		Do("wait 0.1");
+		Assert.True(pet.GetComponent<Animator>().GetBool("Dashing"));
 
 		ObscuredPrefs.SetInt("WingsToUse_PetSlot_0", 3);
 		pet = Reload();
