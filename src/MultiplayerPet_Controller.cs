@@ -226,6 +226,10 @@ public class MultiplayerPet_Controller : Photon.MonoBehaviour
     /// </summary>
     private void DoSlide()
     {
+        // Refused while a jump or fly runs: its timers would hand control back mid-slide.
+        if (preparingToJump)
+            return;
+
         StartCoroutine("DoSlideThread", 1.0f);
         m_Animator.SetBool("Moving", false);
         m_Animator.SetBool("Jumping", false);
@@ -253,6 +257,9 @@ public class MultiplayerPet_Controller : Photon.MonoBehaviour
     /// </summary>
     private void DoSlide2()
     {
+        if (preparingToJump)
+            return;
+
         StartCoroutine("DoSlide2Thread", 1.0f);
         m_Animator.SetBool("Moving", false);
         m_Animator.SetBool("Jumping", false);

@@ -419,7 +419,7 @@ public class MultiplayerPet_Init : Photon.MonoBehaviour
                     RaycastHit hit;
                     if (Physics.Raycast(new Vector3(petTransform.position.x, petTransform.position.y + 0.25f, petTransform.position.z), tBB, out hit, 1.2f))
                     {
-                        if (hit.transform.tag == "Player" && hit.transform.name != "Player_" + ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Name"))
+                        if (hit.transform.tag == "Player" && hit.transform != transform)
                         {
                             //remove hp from this pets health bar
                             hit.transform.GetComponent<PhotonView>().RPC("DamageHPRPC", PhotonTargets.All, new object[] { 2 });
@@ -433,7 +433,7 @@ public class MultiplayerPet_Init : Photon.MonoBehaviour
                     RaycastHit hit;
                     if (Physics.Raycast(new Vector3(petTransform.position.x, petTransform.position.y + 0.25f, petTransform.position.z), tBB, out hit, 1.2f))
                     {
-                        if (hit.transform.tag == "Player" && hit.transform.name != "Player_" + ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Name"))
+                        if (hit.transform.tag == "Player" && hit.transform != transform)
                         {
                             //remove hp from this pets health bar
                             hit.transform.GetComponent<PhotonView>().RPC("DamageHPRPC", PhotonTargets.All, new object[] { 3 });

@@ -84,6 +84,7 @@ public class PetData : MonoBehaviour {
 		ObscuredPrefs.SetFloat ("Pet" + slotNum + "AgeTimer", 0);
 		ObscuredPrefs.SetInt ("Pet" + slotNum + "Frags", 0);
 		ObscuredPrefs.SetInt ("Pet" + slotNum + "HP", -1);
+		ObscuredPrefs.SetInt ("IsPlayer_" + slotNum + " _Dead", 0);
 		ObscuredPrefs.SetInt ("HatToUse_PetSlot_" + slotNum, 0);
 		ObscuredPrefs.SetInt ("GlassesToUse_PetSlot_" + slotNum, 0);
 		ObscuredPrefs.SetInt ("WingsToUse_PetSlot_" + slotNum, 0);

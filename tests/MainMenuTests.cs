@@ -98,8 +98,10 @@ public class MainMenuTests
 		Act("MainMenu.Button_Erase_Slot_No");
 		Assert.False(Win[6].activeSelf);
 		Assert.Equal(1, ObscuredPrefs.GetInt("IsPetSlot0Busy"));
+		ObscuredPrefs.SetInt("IsPlayer_0 _Dead", 1); // it died in the battle town and left unrisen
 		Act("MainMenu.Button_Erase_Slot_Ask", "MainMenu.Button_Erase_Slot_Yes");
 		Assert.Equal((0, 0, "NoName"), ((int)PetData.petSlot0, ObscuredPrefs.GetInt("IsPetSlot0Busy"), ObscuredPrefs.GetString("Pet0Name")));
+		Assert.Equal(0, ObscuredPrefs.GetInt("IsPlayer_0 _Dead"));
 		Assert.Equal("Acquire new pet", Gui.menuLabel[19].text);
 		Assert.True(!Win[6].activeSelf && !Gui.buttons[3].activeSelf && Preview == null);
 	}

@@ -205,6 +205,14 @@ public class OnlineTests
 		ui.Button_Attack();
 		Assert.Equal(new[] { PhotonNetwork.player }, hits.from);
 		Assert.Equal("Player_Rex", dog.name);
+		// A pet that bears our pet's name is bitten alike.
+		World.Run(2.1f);
+		dog.transform.position = new Vector3(-2f, 2f, 140f);
+		GameObject twin = OtherPlayer.Join("Tom", "Cat");
+		twin.transform.position = new Vector3(-2f, 2f, 131f);
+		Hits twinHits = twin.AddComponent<Hits>();
+		ui.Button_Attack();
+		Assert.Single(twinHits.from);
 
 		var me = pet.GetComponent<MultiplayerPet_Init>();
 		Enter<Safe_Area_Trigger>();
@@ -251,6 +259,13 @@ public class OnlineTests
 	public void SlidesThroughCheckpointsJumpPadAndApartments()
 	{
 		Join(OnlineScenes.NoPvp);
+		// A slide asked for mid-jump is refused, and the pet is not left stuck.
+		Enter<MiniTownOnLine_Slide_Trigger>();
+		ui.Button_Jump();
+		World.Run(0.5f);
+		ui.Button_Slide_Yes();
+		World.Run(2f);
+		Assert.False(pet.GetComponent<MultiplayerPet_Controller>().sliding);
 		Enter<MiniTownOnLine_Slide_Trigger>();
 		Assert.True(ui.window[8].activeSelf);
 		ui.Button_Slide_Yes();
