@@ -107,22 +107,19 @@ public class MiniTownFashionShopManager : MonoBehaviour
             // Keys are "BoughtHat_" plus the index, e.g. "BoughtHat_3"; renaming a prefix orphans
             // saved purchases. A missing key yields the ObscuredPrefs default.
             this.boughtHat[i] = ObscuredPrefs.GetInt("BoughtHat_" + i);
-            int i2 = i;
-            i = i2 + 1;
+            i++;
         }
         int j = 1;
         while (j < this.glassesPrice.Length)
         {
             this.boughtGlasses[j] = ObscuredPrefs.GetInt("BoughtGlasses_" + j);
-            int i2 = j;
-            j = i2 + 1;
+            j++;
         }
         int k = 1;
         while (k < this.wingsPrice.Length)
         {
             this.boughtWings[k] = ObscuredPrefs.GetInt("BoughtWings_" + k);
-            int i2 = k;
-            k = i2 + 1;
+            k++;
         }
         // The same pattern repeats for every category; the loaded keys are BoughtGlasses_,
         // BoughtWings_, BoughtTrail_, BoughtCloth_, BoughtCollar_ and BoughtSocks_, each bounded
@@ -131,29 +128,25 @@ public class MiniTownFashionShopManager : MonoBehaviour
         while (l < this.trailPrice.Length)
         {
             this.boughtTrail[l] = ObscuredPrefs.GetInt("BoughtTrail_" + l);
-            int i2 = l;
-            l = i2 + 1;
+            l++;
         }
         int m = 1;
         while (m < this.clothPrice.Length)
         {
             this.boughtCloth[m] = ObscuredPrefs.GetInt("BoughtCloth_" + m);
-            int i2 = m;
-            m = i2 + 1;
+            m++;
         }
         int n = 1;
         while (n < this.collarPrice.Length)
         {
             this.boughtCollar[n] = ObscuredPrefs.GetInt("BoughtCollar_" + n);
-            int i2 = n;
-            n = i2 + 1;
+            n++;
         }
         int i3 = 1;
         while (i3 < this.socksPrice.Length)
         {
             this.boughtSocks[i3] = ObscuredPrefs.GetInt("BoughtSocks_" + i3);
-            int i2 = i3;
-            i3 = i2 + 1;
+            i3++;
         }
     }
 
