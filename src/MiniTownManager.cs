@@ -244,9 +244,9 @@ public class MiniTownManager : MonoBehaviour
 		yield return new WaitForSeconds(waitTime);
 		if (petPlayer != null)
 		{
-			PetInit component = petPlayer.GetComponent<PetInit>();
+			PetInit petInit = petPlayer.GetComponent<PetInit>();
 			// Any wings other than "Wings_0(Clone)" can fly and show the fly button.
-			mGUI.window[7].SetActive(component.wings.name != "Wings_0(Clone)");
+			mGUI.window[7].SetActive(petInit.wings.name != "Wings_0(Clone)");
 		}
 	}
 }
