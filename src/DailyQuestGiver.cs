@@ -9,8 +9,7 @@ using UnityEngine.SceneManagement;
 public class DailyQuestGiver : MonoBehaviour
 {
     /// <summary>
-    /// Days are tracked by day of the month only, so a gap of exactly one month looks like the same
-    /// day.
+    /// Days are counted from DateTime.MinValue, so every new calendar day differs from the last.
     /// </summary>
     ObscuredInt currentDay;
     ObscuredInt lastDay;
