@@ -188,8 +188,8 @@ public class Minigame_5_Pet_Controller : MonoBehaviour
 
         }
 
-        Vector3 hitPoint = new Vector3(hit.moveDirection.x, 0, hit.moveDirection.z);
-        body.velocity = hitPoint * 2f;
+        Vector3 pushDir = new Vector3(hit.moveDirection.x, 0, hit.moveDirection.z);
+        body.velocity = pushDir * 2f;
 
     }
 
