@@ -82,7 +82,7 @@ public class Minigame_3_Bot : MonoBehaviour
 	{
 		yield return new WaitForSeconds(waitTime);
 
-		// Range over 0 to 100 gives: 80% full speed, 15% grade 1, 3% grade 2, about 2% grade 3.
+		// Range over 0 to 100 gives about: 80% full speed, 15% grade 1, 3% grade 2, 3% grade 3.
 		int randomNumber = Random.Range(0, 101);
 
 		if (randomNumber < 80)
