@@ -59,8 +59,8 @@ public class Minigame_4_Manager : MonoBehaviour {
 		
 		if (isGameEnded == false && isGameStarted)
 		{
-			// The score is the pet's z position, which starts at 1.5, so the distance shown counts
-			// from the spawn point.
+			// The score is the pet's z position, which starts at 1.5, so the distance shown starts
+			// at 1, not 0.
 			m_Score = playerTransform.position.z;
 			mGUI.label[2].text = Mathf.FloorToInt(m_Score).ToString();
 		}		
