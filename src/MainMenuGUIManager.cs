@@ -49,11 +49,11 @@ public class MainMenuGUIManager : MonoBehaviour
 
         // Slot 0 is always available, so unlike slots 1 to 4 it has no bought check; 0 means
         // empty, 1 means occupied.
-        if ((int)PetData.petSlot0 == 0)
+        if (PetData.petSlot0 == 0)
         {
             menuLabel[19].text = LanguageManager.menuText[0];
         }
-        else if ((int)PetData.petSlot0 == 1)
+        else if (PetData.petSlot0 == 1)
         {
             // Only the exact race strings "Cat" and "Dog" produce a summary; any other value
             // leaves the label with its previous text.
@@ -70,13 +70,13 @@ public class MainMenuGUIManager : MonoBehaviour
         }
 
         // An unbought slot keeps whatever label was set above, which for slot 1 is menuText[9].
-        if ((int)PetData.slot1Bought == 1)
+        if (PetData.slot1Bought == 1)
         {
-            if ((int)PetData.petSlot1 == 0)
+            if (PetData.petSlot1 == 0)
             {
                 menuLabel[20].text = LanguageManager.menuText[0];
             }
-            else if ((int)PetData.petSlot1 == 1)
+            else if (PetData.petSlot1 == 1)
             {
                 if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("Pet1Race") == "Cat")
                 {
@@ -90,13 +90,13 @@ public class MainMenuGUIManager : MonoBehaviour
         }
 
         // Same rule as slot 1; an unbought slot 2 keeps menuText[9] from the block above.
-        if ((int)PetData.slot2Bought == 1)
+        if (PetData.slot2Bought == 1)
         {
-            if ((int)PetData.petSlot2 == 0)
+            if (PetData.petSlot2 == 0)
             {
                 menuLabel[21].text = LanguageManager.menuText[0];
             }
-            else if ((int)PetData.petSlot2 == 1)
+            else if (PetData.petSlot2 == 1)
             {
                 if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("Pet2Race") == "Cat")
                 {
@@ -110,13 +110,13 @@ public class MainMenuGUIManager : MonoBehaviour
         }
 
         // Slots 3 and 4 write to labels 81 and 82, not to the run 19 to 21 used by slots 0 to 2.
-        if ((int)PetData.slot3Bought == 1)
+        if (PetData.slot3Bought == 1)
         {
-            if ((int)PetData.petSlot3 == 0)
+            if (PetData.petSlot3 == 0)
             {
                 menuLabel[81].text = LanguageManager.menuText[0];
             }
-            else if ((int)PetData.petSlot3 == 1)
+            else if (PetData.petSlot3 == 1)
             {
                 if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("Pet3Race") == "Cat")
                 {
@@ -129,13 +129,13 @@ public class MainMenuGUIManager : MonoBehaviour
             }
         }
 
-        if ((int)PetData.slot4Bought == 1)
+        if (PetData.slot4Bought == 1)
         {
-            if ((int)PetData.petSlot4 == 0)
+            if (PetData.petSlot4 == 0)
             {
                 menuLabel[82].text = LanguageManager.menuText[0];
             }
-            else if ((int)PetData.petSlot4 == 1)
+            else if (PetData.petSlot4 == 1)
             {
                 if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("Pet4Race") == "Cat")
                 {
@@ -150,7 +150,7 @@ public class MainMenuGUIManager : MonoBehaviour
 
         // menuWindow[17] shows only while firstPlay is 0 and is explicitly hidden otherwise, so
         // its scene default does not matter.
-        if ((int)PetData.firstPlay == 0)
+        if (PetData.firstPlay == 0)
         {
             menuWindow[17].SetActive(true);
         }
@@ -250,12 +250,12 @@ public class MainMenuGUIManager : MonoBehaviour
     private IEnumerator ShowPrices(float waitTime) 
     {
         yield return new WaitForSeconds(waitTime);
-        menuLabel[26].text = (string)InAppBillingManager.packPrices[0];
-        menuLabel[27].text = (string)InAppBillingManager.packPrices[1];
-        menuLabel[28].text = (string)InAppBillingManager.packPrices[2];
-        menuLabel[29].text = (string)InAppBillingManager.packPrices[3];
-        menuLabel[30].text = (string)InAppBillingManager.packPrices[4];
-        menuLabel[31].text = (string)InAppBillingManager.packPrices[5];
-        menuLabel[78].text = (string)InAppBillingManager.starterPackPrice;
+        menuLabel[26].text = InAppBillingManager.packPrices[0];
+        menuLabel[27].text = InAppBillingManager.packPrices[1];
+        menuLabel[28].text = InAppBillingManager.packPrices[2];
+        menuLabel[29].text = InAppBillingManager.packPrices[3];
+        menuLabel[30].text = InAppBillingManager.packPrices[4];
+        menuLabel[31].text = InAppBillingManager.packPrices[5];
+        menuLabel[78].text = InAppBillingManager.starterPackPrice;
     }
 }
