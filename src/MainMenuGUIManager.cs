@@ -59,7 +59,7 @@ public class MainMenuGUIManager : MonoBehaviour
             // leaves the label with its previous text.
             if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("Pet0Race") == "Cat")
             {
-                // Builds two lines, for example "Cat Tom" then level and age text such as "...3
+                // Builds two lines, for example "Kitten Tom" then level and age text such as "...3
                 // ...2", from the saved Pet0 keys.
                 menuLabel[19].text = LanguageManager.menuText[3] + " " + CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString("Pet0Name") + "\n" + LanguageManager.menuText[7] + CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("Pet0Level") + " " + LanguageManager.menuText[8] + CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("Pet0Age");
             }
