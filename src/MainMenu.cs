@@ -342,7 +342,7 @@ public class MainMenu : MonoBehaviour
 			mGUI.menuLabel [63].text = LanguageManager.menuText [39];
 			mGUI.menuWindow [5].SetActive (true);
 		} else if (BadWordsManager.IsNameOk (mGUI.nameInputField.text)) {
-			//Name contains bad words or digits
+			//Name contains bad words
 			mGUI.menuLabel [63].text = LanguageManager.menuText [40];
 			mGUI.menuWindow [5].SetActive (true);
 		} else {
