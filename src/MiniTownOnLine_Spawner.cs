@@ -36,13 +36,13 @@ public class MiniTownOnLine_Spawner : MonoBehaviour
 	{
 		if (PetData.isPlayerDead == 0)
 		{
-			GameObject gameObject = PhotonNetwork.Instantiate("Prefabs/" + ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Race") + "_Prefab_OnLine", new Vector3(-2f, 2f, 130f), Quaternion.identity, 0);
+			GameObject pet = PhotonNetwork.Instantiate("Prefabs/" + ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Race") + "_Prefab_OnLine", new Vector3(-2f, 2f, 130f), Quaternion.identity, 0);
 			// The controller is added before the messages below so that handlers it provides exist
 			// when they are sent.
-			gameObject.AddComponent<MultiplayerPet_Controller>();
-			gameObject.SendMessage("LoadPetData");
-			Camera.main.SendMessage("AssignPlayerTransform", gameObject.transform);
-			mGUI.onlinePet = gameObject;
+			pet.AddComponent<MultiplayerPet_Controller>();
+			pet.SendMessage("LoadPetData");
+			Camera.main.SendMessage("AssignPlayerTransform", pet.transform);
+			mGUI.onlinePet = pet;
 			mGUI.Announce_New_Player(ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Name"));
 			// SetFlyButton waits 0.2 s itself before reading the pet's wings, giving the pet time
 			// to load its data.
@@ -50,21 +50,21 @@ public class MiniTownOnLine_Spawner : MonoBehaviour
 		}
 		else if (PetData.isPlayerDead == 1 && SceneManager.GetActiveScene().name == "03_MiniTown_OnLine")
 		{
-			GameObject gameObject2 = PhotonNetwork.Instantiate("Prefabs/" + ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Race") + "_Prefab_OnLine", new Vector3(-200f, 2f, 120f), Quaternion.identity, 0);
-			gameObject2.AddComponent<MultiplayerPet_Controller>();
-			gameObject2.SendMessage("LoadPetData");
-			Camera.main.SendMessage("AssignPlayerTransform", gameObject2.transform);
-			mGUI.onlinePet = gameObject2;
+			GameObject pet = PhotonNetwork.Instantiate("Prefabs/" + ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Race") + "_Prefab_OnLine", new Vector3(-200f, 2f, 120f), Quaternion.identity, 0);
+			pet.AddComponent<MultiplayerPet_Controller>();
+			pet.SendMessage("LoadPetData");
+			Camera.main.SendMessage("AssignPlayerTransform", pet.transform);
+			mGUI.onlinePet = pet;
 			mGUI.Announce_New_Player(ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Name"));
 			mGUI.SendMessage("SetFlyButton");
 		}
 		else
 		{
-			GameObject gameObject3 = PhotonNetwork.Instantiate("Prefabs/" + ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Race") + "_Prefab_OnLine", new Vector3(-2f, 2f, 130f), Quaternion.identity, 0);
-			gameObject3.AddComponent<MultiplayerPet_Controller>();
-			gameObject3.SendMessage("LoadPetData");
-			Camera.main.SendMessage("AssignPlayerTransform", gameObject3.transform);
-			mGUI.onlinePet = gameObject3;
+			GameObject pet = PhotonNetwork.Instantiate("Prefabs/" + ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Race") + "_Prefab_OnLine", new Vector3(-2f, 2f, 130f), Quaternion.identity, 0);
+			pet.AddComponent<MultiplayerPet_Controller>();
+			pet.SendMessage("LoadPetData");
+			Camera.main.SendMessage("AssignPlayerTransform", pet.transform);
+			mGUI.onlinePet = pet;
 			mGUI.Announce_New_Player(ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Name"));
 			mGUI.SendMessage("SetFlyButton");
 		}
