@@ -338,10 +338,10 @@ public class MiniTownOnLine_UI : MonoBehaviour
 	{
 		if (minitownOnLineManager != null)
 		{
-			string arg = LanguageManager.onlineText[13];
+			string joinedText = LanguageManager.onlineText[13];
 			// The colour tag opens in the name and closes in the message text, so the manager must
 			// join both parts into a single string.
-			minitownOnLineManager.AnnounceChatMessage("<color=#64e000>" + petName, arg + "</color>");
+			minitownOnLineManager.AnnounceChatMessage("<color=#64e000>" + petName, joinedText + "</color>");
 		}
 	}
 
@@ -349,8 +349,8 @@ public class MiniTownOnLine_UI : MonoBehaviour
 	{
 		if (minitownOnLineManager != null)
 		{
-			string arg = LanguageManager.onlineText[14];
-			minitownOnLineManager.AnnounceChatMessage("<color=#e00000>" + petName, arg + "</color>");
+			string leftText = LanguageManager.onlineText[14];
+			minitownOnLineManager.AnnounceChatMessage("<color=#e00000>" + petName, leftText + "</color>");
 		}
 	}
 
@@ -461,9 +461,9 @@ public class MiniTownOnLine_UI : MonoBehaviour
 		yield return new WaitForSeconds(waitTime);
 		if (onlinePet != null)
 		{
-			MultiplayerPet_Init component = onlinePet.GetComponent<MultiplayerPet_Init>();
+			MultiplayerPet_Init petInit = onlinePet.GetComponent<MultiplayerPet_Init>();
 			// Any wings other than "Wings_0(Clone)" count as able to fly and show the fly button.
-			if (component.wings.name != "Wings_0(Clone)")
+			if (petInit.wings.name != "Wings_0(Clone)")
 			{
 				window[7].SetActive(true);
 			}
@@ -535,13 +535,13 @@ public class MiniTownOnLine_UI : MonoBehaviour
 	/// </summary>
 	private string GetConnectingDots()
 	{
-		string text = string.Empty;
-		int num = Mathf.FloorToInt(Time.timeSinceLevelLoad * 3f % 4f);
-		for (int i = 0; i < num; i++)
+		string dots = string.Empty;
+		int dotCount = Mathf.FloorToInt(Time.timeSinceLevelLoad * 3f % 4f);
+		for (int i = 0; i < dotCount; i++)
 		{
-			text += ".";
+			dots += ".";
 		}
-		return text;
+		return dots;
 	}
 
 	/// <summary>
