@@ -4,8 +4,6 @@ using System.Text;
 using System.Collections.Generic;
 using System.Collections;
 
-using System.Diagnostics;
-
 /// <summary>
 /// Town chat over Photon keeps the last 32 lines, and they pass through the word filter each time
 /// they are shown.
