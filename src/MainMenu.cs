@@ -45,8 +45,8 @@ public class MainMenu : MonoBehaviour
 		adsWatchedToday = ObscuredPrefs.GetInt ("AdsWatchedToday");
 		// Applying the saved values through the button handlers also writes them back to prefs and
 		// pushes them to the camera and audio listener.
-		Button_Change_Graphics ((int)graphicsLevel);
-		Button_Change_Sound ((int)isSoundDisabled);
+		Button_Change_Graphics (graphicsLevel);
+		Button_Change_Sound (isSoundDisabled);
 
 		//ADS REWARD
 		currentDay = (DateTime.Today - DateTime.MinValue).Days;

@@ -80,12 +80,12 @@ public class MiniTownGUI : MonoBehaviour
         this.label[37].text = LanguageManager.uiText[16];
         // Store prices are cast straight to string; the cast throws if an entry is not a string,
         // so packPrices needs at least six string entries before this scene starts.
-        this.label[38].text = (string)InAppBillingManager.packPrices[0];
-        this.label[39].text = (string)InAppBillingManager.packPrices[1];
-        this.label[40].text = (string)InAppBillingManager.packPrices[2];
-        this.label[41].text = (string)InAppBillingManager.packPrices[3];
-        this.label[42].text = (string)InAppBillingManager.packPrices[4];
-        this.label[43].text = (string)InAppBillingManager.packPrices[5];
+        this.label[38].text = InAppBillingManager.packPrices[0];
+        this.label[39].text = InAppBillingManager.packPrices[1];
+        this.label[40].text = InAppBillingManager.packPrices[2];
+        this.label[41].text = InAppBillingManager.packPrices[3];
+        this.label[42].text = InAppBillingManager.packPrices[4];
+        this.label[43].text = InAppBillingManager.packPrices[5];
         this.label[44].text = LanguageManager.uiText[3];
         this.label[45].text = LanguageManager.menuText[41];
         this.label[46].text = LanguageManager.menuText[42] + PetData.petVIP;

@@ -65,7 +65,7 @@ public class MultiplayerPet_Init : Photon.MonoBehaviour
             int userGlassesInt = ObscuredPrefs.GetInt("GlassesToUse_PetSlot_" + PetData.petToPlay);
             int userWingsInt = ObscuredPrefs.GetInt("WingsToUse_PetSlot_" + PetData.petToPlay);
             int userTrailInt = ObscuredPrefs.GetInt("TrailToUse_PetSlot_" + PetData.petToPlay);
-            int userVIPInt = (int)PetData.petVIP;
+            int userVIPInt = PetData.petVIP;
             int userClothInt = ObscuredPrefs.GetInt("ClothToUse_PetSlot_" + PetData.petToPlay);
             int userCollarInt = ObscuredPrefs.GetInt("CollarToUse_PetSlot_" + PetData.petToPlay);
             int userSocksInt = ObscuredPrefs.GetInt("SocksToUse_PetSlot_" + PetData.petToPlay);
@@ -266,7 +266,7 @@ public class MultiplayerPet_Init : Photon.MonoBehaviour
             //format it from keys lookup
             int userGenderInt = ObscuredPrefs.GetInt("Pet" + PetData.petToPlay + "Gender");
             string userNameString = ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Name");
-            int userVIPInt = (int)PetData.petVIP;
+            int userVIPInt = PetData.petVIP;
 
             int userLvlInt = ObscuredPrefs.GetInt("Pet" + PetData.petToPlay + "Level");
             int userAgeInt = ObscuredPrefs.GetInt("Pet" + PetData.petToPlay + "Age");
@@ -302,7 +302,7 @@ public class MultiplayerPet_Init : Photon.MonoBehaviour
             //format it from keys lookup
             int userGenderInt = ObscuredPrefs.GetInt("Pet" + PetData.petToPlay + "Gender");
             string userNameString = ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Name");
-            int userVIPInt = (int)PetData.petVIP;
+            int userVIPInt = PetData.petVIP;
 
             int userLvlInt = ObscuredPrefs.GetInt("Pet" + PetData.petToPlay + "Level");
             int userAgeInt = ObscuredPrefs.GetInt("Pet" + PetData.petToPlay + "Age");
@@ -538,7 +538,7 @@ public class MultiplayerPet_Init : Photon.MonoBehaviour
             //format it from keys lookup
             int genderInt = ObscuredPrefs.GetInt("Pet" + PetData.petToPlay + "Gender");
             string nameString = ObscuredPrefs.GetString("Pet" + PetData.petToPlay + "Name");
-            int vIPLvl = (int)PetData.petVIP;
+            int vIPLvl = PetData.petVIP;
             int levelInt = ObscuredPrefs.GetInt("Pet" + PetData.petToPlay + "Level");
             int ageInt = ObscuredPrefs.GetInt("Pet" + PetData.petToPlay + "Age");
             int petFrag = ObscuredPrefs.GetInt("Pet" + PetData.petToPlay + "Frags");

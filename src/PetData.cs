@@ -44,7 +44,7 @@ public class PetData : MonoBehaviour {
 						// seconds.
 						curPetAgeTimer = 3 * 3600;
 						ObscuredPrefs.SetInt ("Pet" + petToPlay + "Age", ageToSet);
-						ObscuredPrefs.SetFloat ("Pet" + petToPlay + "AgeTimer", (float)(3 * 3600));
+						ObscuredPrefs.SetFloat ("Pet" + petToPlay + "AgeTimer", 3 * 3600);
 					
 				}
 			}
@@ -63,7 +63,7 @@ public class PetData : MonoBehaviour {
 		ObscuredPrefs.SetFloat("Pet" + slotNum + "Exp", pExp);
 		ObscuredPrefs.SetFloat("Pet" + slotNum + "NextExp", 100);
 		ObscuredPrefs.SetInt ("Pet" + slotNum + "Age", pAge);
-		ObscuredPrefs.SetFloat ("Pet" + slotNum + "AgeTimer", (float)(3 * 3600));
+		ObscuredPrefs.SetFloat ("Pet" + slotNum + "AgeTimer", 3 * 3600);
 		ObscuredPrefs.SetInt ("Pet" + slotNum + "Frags", pFrags);
 		ObscuredPrefs.SetInt ("Pet" + slotNum + "HP", pHP);
         Debug.Log ("Slot: "  + slotNum +" Saved");
