@@ -178,14 +178,14 @@ public class MiniTownOnLine_UI : MonoBehaviour
 
 	public void Button_Send_Chat_Message()
 	{
-		if (!(minitownOnLineManager != null))
+		if (minitownOnLineManager == null)
 		{
 			return;
 		}
 		string text = chatInput.text;
 		// Only an empty string or a single space is rejected; other whitespace-only text passes
 		// through.
-		if (!(text != string.Empty) || !(text != " ") || chatOnCD)
+		if (text == string.Empty || text == " " || chatOnCD)
 		{
 			return;
 		}
