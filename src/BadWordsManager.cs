@@ -49,7 +49,7 @@ public class BadWordsManager : MonoBehaviour
     /// <summary>
     /// Returns true when a bad word is found, so true means the name is not acceptable.
     /// </summary>
-    public static bool IsNameOk(string name)
+    public static bool IsNameBad(string name)
     {
         Debug.Log("Checked name: " + name);
 

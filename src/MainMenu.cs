@@ -338,10 +338,10 @@ public class MainMenu : MonoBehaviour
 
 	public void Button_Create_Done ()
 	{
-		if (!BadWordsManager.IsNameOk (mGUI.nameInputField.text) && mGUI.nameInputField.text == string.Empty || mGUI.nameInputField.text == " ") {
+		if (!BadWordsManager.IsNameBad (mGUI.nameInputField.text) && mGUI.nameInputField.text == string.Empty || mGUI.nameInputField.text == " ") {
 			mGUI.menuLabel [63].text = LanguageManager.menuText [39];
 			mGUI.menuWindow [5].SetActive (true);
-		} else if (BadWordsManager.IsNameOk (mGUI.nameInputField.text)) {
+		} else if (BadWordsManager.IsNameBad (mGUI.nameInputField.text)) {
 			//Name contains bad words
 			mGUI.menuLabel [63].text = LanguageManager.menuText [40];
 			mGUI.menuWindow [5].SetActive (true);

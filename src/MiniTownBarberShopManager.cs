@@ -67,9 +67,8 @@ public class MiniTownBarberShopManager : MonoBehaviour
         {
             mGUI.label[91].text = LanguageManager.menuText[39];
         }
-        else if (BadWordsManager.IsNameOk(newName))
+        else if (BadWordsManager.IsNameBad(newName))
         {
-            // IsNameOk answers true when the name holds a bad word.
             mGUI.label[91].text = LanguageManager.menuText[40];
         }
         else if (PetData.petGems < changeNamePrice)

@@ -252,8 +252,8 @@ public class BackgroundTests
 	public void NamesAndChatAreFiltered()
 	{
 		World.Boot();
-		Assert.True(BadWordsManager.IsNameOk("BitchCat")); // true: an offensive word was found
-		Assert.False(BadWordsManager.IsNameOk("Fluffy"));
+		Assert.True(BadWordsManager.IsNameBad("BitchCat")); // true: an offensive word was found
+		Assert.False(BadWordsManager.IsNameBad("Fluffy"));
 		Assert.True(BadWordsManager.IsSpecialCharacter("<b>Tom"));
 		Assert.False(BadWordsManager.IsSpecialCharacter("Tom"));
 		Assert.Equal("what the ****", BadWordsManager.IsStringOk("what the shit"));
